@@ -1,0 +1,48 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace DranoRia.NobleText
+{
+	/// <summary>
+	/// A simple, single-quad pane that requires no font interaction other than the unity-specific mesh population.
+	/// </summary>
+	[RequireComponent(typeof(RectTransform))]
+	[ExecuteInEditMode]
+	public class ImagePane : AbstractPane
+	{
+		static readonly Color32[] standardColords = new Color32[]
+		{
+			new Color32(255, 255, 255, 255), new Color32(255, 255, 255, 255), new Color32(255, 255, 255, 255), new Color32(255, 255, 255, 255)
+		};
+
+		/// <summary>
+		/// Return a quad the size and location of this UI object, with a single image application.
+		/// </summary>
+		protected override void OnPopulateMesh(Mesh m)
+		{
+			m.Clear();
+			// The vertices are centred on the pivot: a size of 200x100 gives corners from
+			// (-100,-50) to (100,50).
+			var halfsize = rectTransform.sizeDelta * 0.5f;
+			m.vertices = new Vector3[]
+			{
+				new Vector3 { x = -halfsize.x, y = -halfsize.y },
+				new Vector3 { x = halfsize.x, y = -halfsize.y },
+				new Vector3 { x = halfsize.x, y = halfsize.y },
+				new Vector3 { x = -halfsize.x, y = halfsize.y },
+			};
+			// All four corners are opaque white, so the material's texture shows unchanged.
+			m.colors32 = standardColords;
+			m.uv = new Vector2[]
+			{
+				new Vector2(0, 0),
+				new Vector2(1, 0),
+				new Vector2(1, 1),
+				new Vector2(0, 1)
+			};
+			// Two triangles over the four corners above: 0-2-1 and 0-3-2 share the diagonal from
+			// corner 0 to corner 2.
+			m.SetTriangles(new int[] { 0, 2, 1, 0, 3, 2 }, 0);
+		}
+	}
+}
