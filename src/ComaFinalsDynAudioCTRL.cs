@@ -42,7 +42,7 @@ public class ComaFinalsDynAudioCTRL : MonoBehaviour
         }
 
         // Only these three intensity values send a nonzero level; everything else sends 0.
-        if (intensity == SoundDefaults.SoundtrackLayer1)
+        if (intensity == SoundDefaults.IntensityLevel1)
         {
             dsc.SetIntensity(1);
         }

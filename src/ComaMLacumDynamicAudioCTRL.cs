@@ -69,7 +69,7 @@ public class ComaMLacumDynamicAudioCTRL : MonoBehaviour
         }
 
         // Only these three intensity values send a nonzero level; any other value sends 0.
-        if (intensity == SoundDefaults.SoundtrackLayer1)
+        if (intensity == SoundDefaults.IntensityLevel1)
         {
             dsc.SetIntensity(1);
         }

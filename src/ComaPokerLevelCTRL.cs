@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using DG.Tweening;
 
 /// <summary>
 /// Fades the opponent avatar as the player's credits change, then shows the win or lose elements.

@@ -100,6 +100,12 @@ public class Dice8Controller : MonoBehaviour
         return lastCheckValue;
     } 
 
+    // A click on the die's collider throws it, or resets it once thrown.
+    void OnMouseDown()
+    {
+        throwDice();
+    }
+
     private void throwDice()
     {
         // Calling this from any other state, including mid-throw, resets the die instead.

@@ -91,6 +91,12 @@ public class DiceController : MonoBehaviour
         return lastCheckValue;
     } 
 
+    // A click on the die's collider throws it, or resets it once thrown.
+    void OnMouseDown()
+    {
+        throwDice();
+    }
+
     private void throwDice()
     {
         if (state == States.spinning)

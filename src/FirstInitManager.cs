@@ -1,5 +1,4 @@
 using UnityEngine;
-using DigitalRuby.RainMaker;
 
 /// <summary>
 /// Writes default preferences only the first time the game runs on this device.

@@ -1,6 +1,4 @@
 using UnityEngine;
-using ArabicSupport;
-using DG.Tweening;
 
 /// <summary>
 /// Holds data only. No behaviour is defined on this component.

@@ -73,7 +73,7 @@ public class LiliAvatarFades : MonoBehaviour
         float step = fadeSpeed * Time.deltaTime;
         liliGhostFx._Alpha -= step;
 
-        if (liliGhostFx._Alpha >= 0)
+        if (liliGhostFx._Alpha <= 0)
         {
             liliGhostFx._Alpha = 0;
         }
@@ -99,9 +99,9 @@ public class LiliAvatarFades : MonoBehaviour
         yield return new WaitForSeconds(3);
 
         float step = fadeSpeed * Time.deltaTime;
-        desintegrationFx._Alpha += step;
+        desintegrationFx._Alpha -= step;
 
-        if (desintegrationFx._Alpha >= 0)
+        if (desintegrationFx._Alpha <= 0)
         {
             desintegrationFx._Alpha = 0;
         }

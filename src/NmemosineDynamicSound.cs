@@ -61,7 +61,7 @@ public class NmemosineDynamicSound : MonoBehaviour
 
         // parametros dentro del sistema de sonido
 
-        if(intensity == SoundDefaults4Steps.Silence)
+        if(intensity == SoundDefaults4Steps.IntensityLevel1)
         {
             dsc4steps.SetIntensity(1);
         }

@@ -5,8 +5,8 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Threading;
 using DranoRia.NobleText;
-using DranoRia.NobleText.LayoutEngine;
-using DranoRia.NobleText.IntermediateModel;
+using static DranoRia.NobleText.LayoutEngine;
+using static DranoRia.NobleText.IntermediateModel;
 
 /// <summary>
 /// Lays text out in the background and shows one page spread across every target; with N targets,
@@ -64,9 +64,9 @@ public class ReaderText : MonoBehaviour {
 				}
 			}
 				
-			// With 7 laid-out pages and 3 targets this gives 2 + 1 = 3; the remainder is added,
-			// not rounded up, so with 5 targets and 9 pages it gives 1 + 4 = 5.
-			return numPages / targets.Length + (numPages % targets.Length);
+			// Rounded up: with 7 laid-out pages and 3 targets this gives 3, with 5 targets and 9
+			// pages 2.
+			return (numPages + targets.Length - 1) / targets.Length;
 		}
 	}
 	public bool mayGoForward {

@@ -68,8 +68,8 @@ public class VPokerDynamicAudioCTRL : MonoBehaviour
             intensity = SoundDefaults.Silence;
         }
 
-        // Silence sends 1, while IntensityLevel1 falls to the final else and sends 0.
-        if (intensity == SoundDefaults.Silence)
+        // Silence falls to the final else and sends 0.
+        if (intensity == SoundDefaults.IntensityLevel1)
         {
             dsc.SetIntensity(1);
 

@@ -1,10 +1,10 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using DranoRia.NobleText.LayoutEngine;
+using static DranoRia.NobleText.LayoutEngine;
 using System.Threading;
 using UnityEngine.EventSystems;
-using DranoRia.NobleText.IntermediateModel;
+using static DranoRia.NobleText.IntermediateModel;
 
 
 namespace DranoRia.NobleText {
@@ -55,8 +55,8 @@ namespace DranoRia.NobleText {
 					}
 				}
 				var numColumns = this.ActiveStyle.columnCount;
-				// The remainder is added, not rounded up: 7 pages over 3 columns gives 2 + 1 = 3.
-				return numPages / numColumns + (numPages % numColumns);
+				// Rounded up: 7 pages over 3 columns gives 3.
+				return (numPages + numColumns - 1) / numColumns;
 			}
 		}
 
@@ -86,7 +86,7 @@ namespace DranoRia.NobleText {
 					this.textAsset != null ?
 						textAsset.text :
 						string.Empty;
-			this.layoutEngineState = LayoutEngine.LayoutEngine.Layout(specifications, sourceText);
+			this.layoutEngineState = LayoutEngine.Layout(specifications, sourceText);
 		}
 
 		bool MayRender {
