@@ -1,0 +1,83 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class MovieGameTests : Scene
+{
+    MovieSentecesGame game;
+    Text level;
+
+    void BuildRound()
+    {
+        game = Make<MovieSentecesGame>();
+        foreach (var f in typeof(MovieSentecesGame).GetFields().Where(f => f.FieldType == typeof(Text))) f.SetValue(game, Txt(f.Name));
+        foreach (var f in typeof(MovieSentecesGame).GetFields().Where(f => f.Name.StartsWith("enemy"))) f.SetValue(game, Go(f.Name));
+        game.wordToPlayBtnPrefab = Host.MakePrefab(Make<Text>("word").gameObject);
+        game.wordToPlayBtnPrefab.AddComponent<WordByTextPressed>();
+        var board = Go("WordsBoardByGOsRefs");
+        for (int i = 0; i < 20; i++) Make<RectTransform>("ref" + i, board);
+        foreach (var sentence in new[] { "to be or not", "may the force" })
+        {
+            var words = sentence.Split().Concat(Enumerable.Range(0, 20).Select(n => "w" + n)).Take(20).ToArray();
+            game.wordsInRoundGame.Add(new WordsInRoundGame { correctSentence = sentence, wordsInGamePlay = words });
+        }
+        level = Make<Text>("level");
+        level.gameObject.AddComponent<InitBtnTextForTesting>();
+    }
+
+    void Play(params string[] words)
+    {
+        var buttons = Object.FindObjectsOfType<WordByTextPressed>();
+        foreach (var word in words) buttons.First(b => b.answerBtnString == word).AddTheWordTotheAnswer();
+    }
+
+    [Fact]
+    public void RightSentenceWinsTheRoundAndTheNextRoundLoads()
+    {
+        Host.SetScenes("movie");
+        SceneManager.sceneLoaded += (s, m) => BuildRound();
+        Host.Build(BuildRound);
+        Host.Step();
+        Assert.Equal("4", game.numOfWordsHintText.text);
+        Assert.Equal(20, Object.FindObjectsOfType<WordByTextPressed>().Select(b => b.answerBtnString).Distinct().Count());
+        Play("to", "be", "or", "not");
+        Assert.Equal("to be or not", game.answerByText.text);
+        Assert.True(game.enemyAvatarPanelGO.activeSelf);
+        game.NextRound();
+        Host.Step();
+        Host.Step();
+        Assert.Equal("2 / 2", game.roundsAmountText.text);
+        Assert.Equal("Level:1", level.text);
+        Play("may", "the", "force");
+        Assert.Equal(2, PlayerPrefs.GetInt("MovieGameRPassed"));
+    }
+
+    [Fact]
+    public void WrongFullSentenceCostsALife()
+    {
+        Host.Build(BuildRound);
+        Host.Step();
+        Play("to", "be", "not");
+        Assert.Equal(3, game.lives);
+        Play("or");
+        Assert.True(game.enemyAvatarPanelGO.activeSelf);
+        Assert.Equal(2, PlayerPrefs.GetInt("MGameLives"));
+        Assert.Equal(0, PlayerPrefs.GetInt("MovieGameRPassed"));
+    }
+
+    [Fact]
+    public void IntroIsShownUntilTheGameStarts()
+    {
+        var sequence = Make<MovieGameSecuenceCTRL>();
+        sequence.introMovieRoundsGO = Go("intro", false);
+        sequence.movieSentenceGameGO = Go("game");
+        Host.Step();
+        Assert.True(sequence.introMovieRoundsGO.activeSelf);
+        Assert.False(sequence.movieSentenceGameGO.activeSelf);
+        sequence.movieSentenceGameGO.SetActive(true);
+        Host.Step();
+        Assert.False(sequence.introMovieRoundsGO.activeSelf);
+    }
+}
