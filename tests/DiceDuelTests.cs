@@ -19,7 +19,7 @@ public class DiceDuelTests : Scene
         return die;
     }
 
-    void BuildDuel(int rounds)
+    void BuildDuel(int rounds, string face = "White")
     {
         Host.Build(() =>
         {
@@ -28,7 +28,7 @@ public class DiceDuelTests : Scene
             duel.timeBetwStates = 1f;
             duel.playerDices = new[] { Die("p1"), Die("p2"), Die("p3") };
             duel.lokiDices = new[] { Die("l1"), Die("l2") };
-            duel.magicDices = new[] { Die("m", "White") };
+            duel.magicDices = new[] { Die("m", face) };
             duel.addFacesActionName = "White";
             duel.restFacesActionName = "Blue";
             duel.multFacesActionName = "Green";
@@ -65,5 +65,79 @@ public class DiceDuelTests : Scene
         duel.NextRoundAction();
         Host.Step();
         Assert.Equal("2", duel.currentRoundText.text);
+    }
+
+    static void Show(Dice[] dice, params int[] n) { for (int i = 0; i < n.Length; i++) dice[i].onShowNumber.Invoke(n[i]); }
+
+    // Player 3, 5, 2 and Loki 4, 4: the magic face cancels a player die or takes 10 from Loki.
+    // With two rounds the final panel opens as round 2 starts; a tie goes to Loki.
+    [Theory]
+    [InlineData("White", 8, 8)]
+    [InlineData("Blue", 5, 8)]
+    [InlineData("Green", 7, 8)]
+    [InlineData("None", 10, -2)]
+    public void MagicFaceCancelsADieAndTheLastRoundPicksTheWinner(string face, int player, int loki)
+    {
+        BuildDuel(2, face);
+        Host.Step();
+        duel.PlayerThrow();
+        Assert.True(Host.RunUntil(() => duel.roundState == LokiLevelCTRL.RoundState.Computation, 10f));
+        Show(duel.playerDices, 3, 5, 2);
+        Show(duel.lokiDices, 4, 4);
+        Host.Step();
+        Assert.Equal(LokiLevelCTRL.RoundState.EndRound, duel.roundState);
+        Assert.Equal((player, loki), (duel.playerTotal, duel.lokiTotal));
+        Assert.Equal(loki.ToString(), duel.lokiTotalText.text);
+        Assert.Equal("5", duel.playerDiceText[1].text);
+        Assert.False(duel.winningPanelGO.activeSelf || duel.loosingPanelGO.activeSelf);
+        duel.NextRoundAction();
+        Host.Step();
+        Assert.Equal(player > loki, duel.winningPanelGO.activeSelf);
+        Assert.Equal(player <= loki, duel.loosingPanelGO.activeSelf);
+    }
+
+    [Fact]
+    public void MusicFollowsTheRoundAndFallsSilentAtTheLast()
+    {
+        var dsc = Make<DynamicSoundtrackController>();
+        dsc.tag = "DynamicSoundController";
+        BuildDuel(10);
+        Make<LokiDynamicAudioCTRL>();
+        foreach (var step in new[] { 1, 1, 1, 2, 2, 2, 3, 3, 3, 0 })
+        {
+            Host.Step();
+            Assert.Equal(step, dsc.intensity);
+            duel.NextRoundAction();
+        }
+    }
+
+    [Fact]
+    public void LostEffectFadesThenFinalsSceneLoads()
+    {
+        Host.SetScenes("Loki", "Coma_FinalsSceneBase");
+        var fx = Make<_2dxFX_DestroyedFX>();
+        fx.Destroyed = 1f;
+        Host.Build(() => Make<LokiLevelLoose>().destroyedFX = fx);
+        Host.Run(9.5f);
+        Assert.InRange(fx.Destroyed, 0.04f, 0.06f);
+        Assert.Equal("Loki", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Host.Run(0.6f);
+        Assert.Equal("Coma_FinalsSceneBase", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.True(fx == null);
+    }
+
+    [Fact]
+    public void IndicatorShowsWhileTheButtonCanBePressed()
+    {
+        var btn = Make<Button>();
+        var img = Make<Image>();
+        img.enabled = false;
+        Host.Build(() => img.gameObject.AddComponent<LokiIndicatorsFade>().refButton = btn);
+        Host.Run(1f);
+        Assert.True(img.enabled);
+        Assert.InRange(Alpha(img), 0.9f, 1f);
+        btn.interactable = false;
+        Host.Run(1f);
+        Assert.InRange(Alpha(img), 0f, 0.1f);
     }
 }
