@@ -678,7 +678,8 @@ namespace DranoRia.NobleText
 						imageCollection.Clear();
 
 						// Remember where this page starts, so layout can restart here when an image is placed.
-						pageBreakIndex = charIndex - nonBreakingPart.chars.Count;
+						// The next page starts after the character that broke this one.
+						pageBreakIndex = charIndex + 1;
 					}
 
 					// Images for a page are collected only at the first character after a page

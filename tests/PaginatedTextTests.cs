@@ -1,0 +1,223 @@
+using System;
+using System.Linq;
+using System.Threading;
+using DranoRia.NobleText;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+public class PaginatedTextTests : Scene
+{
+    static string Lines(int count)
+    {
+        return string.Join("\n", Enumerable.Range(0, count).Select(i => "line" + i));
+    }
+
+    static bool Laid(Func<bool> done)
+    {
+        return Host.RunUntil(() => { Thread.Sleep(2); return done(); }, 10f);
+    }
+
+    // The stand-in font gives each character its cell in a 16x16 grid of uv coordinates.
+    static string Glyphs(Vector2[] uv, int corner)
+    {
+        return new string(Enumerable.Range(0, uv.Length / 4).Select(i => (char)Math.Round(uv[i * 4 + corner].x * 16 + uv[i * 4 + corner].y * 256)).ToArray());
+    }
+
+    static string Shown(ReaderText reader)
+    {
+        return string.Join("|", reader.targets.Select(t => Glyphs(t.GetComponent<MeshFilter>().mesh.uv, 3)));
+    }
+
+    static string Shown(NobleText text)
+    {
+        return string.Join("|", text.GetComponentsInChildren<TextPane>().Select(p => Glyphs(p.canvasRenderer.GetMesh().uv, 0)));
+    }
+
+    static ReaderText Reader(string text, int views)
+    {
+        ReaderText reader = null;
+        Host.Build(() =>
+        {
+            reader = Make<AbstractReaderController>().readerText;
+            reader.font = new Font();
+            reader.bounds = new Bounds { size = new Vector3(1f, 0.3f, 0f) };
+            reader.targets = Enumerable.Range(0, views).Select(i => Go("view" + i)).ToArray();
+            reader.content = new TextAsset(text);
+        });
+        return reader;
+    }
+
+    static NobleText Noble(string text, int columns = 3, float height = 100f)
+    {
+        NobleText noble = null;
+        Host.Build(() =>
+        {
+            noble = Make<NobleText>();
+            noble.GetComponent<RectTransform>().sizeDelta = new Vector2(100f * columns, height);
+            noble.style = ScriptableObject.CreateInstance<Style>();
+            noble.style.font = new Font();
+            noble.style.columnCount = columns;
+            noble.text = text;
+        });
+        return noble;
+    }
+
+    [Fact]
+    public void ReaderTextPagesAcrossViewsAndLinkJumpsToMarker()
+    {
+        var reader = Reader("<marker name=\"top\"/>" + Lines(9) + "\n<a href=\"#top\">back</a>", 2);
+        Assert.True(AbstractReaderController.isAnyReaderLive);
+        Assert.True(Laid(() => reader.pageCount == 2));
+        Host.Step();
+        Assert.Equal("line0line1line2|line3line4line5", Shown(reader));
+        reader.page = 1;
+        Assert.True(Laid(() => Shown(reader) == "line6line7line8|back"));
+        reader.targets[1].GetComponentInChildren<ReaderTapProxy>().SendMessage("OnMouseUpAsButton");
+        Host.Step();
+        Assert.Equal("line0line1line2|line3line4line5", Shown(reader));
+        reader.GetComponent<AbstractReaderController>().enabled = false;
+        Assert.False(AbstractReaderController.isAnyReaderLive);
+    }
+
+    [Fact]
+    public void NobleTextPagesAcrossColumnsAndLinkJumpsToMarker()
+    {
+        var storm = new Material((Shader)null);
+        Host.AddResource("Storm", storm);
+        var noble = Noble("<img material=\"Storm\" width=\"0.2\"/><marker name=\"top\"/>" + Lines(3) + "\n<a href=\"#top\">back</a>");
+        Assert.True(Laid(() => noble.PageCount == 2));
+        Host.Step();
+        Assert.Equal("line0|line1|line2", Shown(noble));
+        Assert.Same(storm, noble.GetComponentInChildren<ImagePane>().material);
+        noble.GoToNextPage();
+        Host.Step();
+        Assert.Equal("back", Shown(noble));
+        noble.GetComponentInChildren<EventTrigger>().OnPointerClick(new PointerEventData(null));
+        Host.Step();
+        Assert.Equal("line0|line1|line2", Shown(noble));
+    }
+
+    [Fact]
+    public void ReaderPageCountRoundsUpAndPageIgnoresOutOfRange()
+    {
+        // Three lines fit a page: 24 lines make 8 pages.
+        var reader = Reader(Lines(24), 3);
+        Assert.True(Laid(() => reader.pageCount == 3));
+        reader.page = 3;
+        Assert.Equal(0, reader.page);
+        reader.page = 2;
+        reader.page = -1;
+        Assert.Equal(2, reader.page);
+    }
+
+    [Fact]
+    public void NobleLastSpreadShowsItsRemainingColumn()
+    {
+        var noble = Noble(Lines(7));
+        Assert.True(Laid(() => noble.PageCount == 3));
+        noble.Page = 2;
+        Host.Step();
+        noble.GoToNextPage();
+        Host.Step();
+        Assert.Equal(2, noble.Page);
+        Assert.Equal("line6", Shown(noble));
+    }
+
+    [Fact]
+    public void PageWithAnImageStillStartsAtTheTopLine()
+    {
+        var noble = Noble(Lines(5) + "\nab<img material=\"Storm\" width=\"0.2\"/>cd", 1, 200f);
+        Assert.True(Laid(() => noble.PageCount == 2));
+        Host.Step();
+        var top = noble.GetComponentInChildren<TextPane>().canvasRenderer.GetMesh().vertices[0].y;
+        noble.Page = 1;
+        Host.Step();
+        Assert.Equal(top, noble.GetComponentInChildren<TextPane>().canvasRenderer.GetMesh().vertices[0].y);
+    }
+
+    [Fact]
+    public void NobleTextLaysOutAgainOnlyWhenItsTextChanges()
+    {
+        var noble = Noble("old");
+        Assert.True(Laid(() => Shown(noble) == "old"));
+        noble.text = "new";
+        Assert.True(Laid(() => Shown(noble) == "new"));
+        var pane = noble.GetComponentInChildren<TextPane>();
+        Host.Run(0.1f);
+        Assert.Same(pane, noble.GetComponentInChildren<TextPane>());
+    }
+
+    [Theory]
+    [InlineData(false, 1f, 0.3f)]
+    [InlineData(true, 1f, 0.05f)]
+    [InlineData(true, 0.1f, 0.3f)]
+    public void ReaderWithoutFontOrRoomLogsAnErrorAndHasNoPage(bool font, float width, float height)
+    {
+        var reader = Reader("text", 1);
+        reader.font = font ? reader.font : null;
+        reader.bounds = new Bounds { size = new Vector3(width, height, 0f) };
+        Host.Run(0.1f);
+        Assert.Equal(0, reader.pageCount);
+        Assert.Contains(Host.Logs, l => l.StartsWith("Error: Reader Text"));
+    }
+
+    [Fact]
+    public void ChangeMonitorReportsEachChangeOnce()
+    {
+        var value = 1f;
+        var monitor = new ChangeMonitor(true);
+        monitor.Add(() => value);
+        Assert.True(monitor.Evaluate());
+        Assert.False(monitor.Evaluate());
+        value = 2f;
+        Assert.True(monitor.Evaluate());
+        Assert.False(monitor.Evaluate());
+    }
+
+    [Fact]
+    public void MarkupSplitsRunsByStyleAndLink()
+    {
+        var runs = SourceModel.Parse("a<B>b<i>c</i></b><a href='#m'>d</a>").TextRuns;
+        Assert.Equal("a Normal ,b Bold ,c BoldAndItalic ,d Normal #m", string.Join(",", runs.Select(r => new string(r.content) + " " + r.fontStyle + " " + r.command)));
+    }
+
+    [Fact]
+    public void MarkerAndImageTakeTheIndexOfTheNextCharacter()
+    {
+        var storm = new Material((Shader)null);
+        Host.AddResource("Storm", storm);
+        var model = SourceModel.Parse("a&lt;\r\n<marker name='m'/>b<img material='Storm'/>c");
+        Assert.Equal(3, model.Markers[0].character);
+        Assert.Equal(4, model.Images[0].character);
+        Assert.Same(storm, model.Images[0].material);
+    }
+
+    [Theory]
+    [InlineData("width='0.4'", 0.4f, 0.4f)]
+    [InlineData("height='0.3'", 0.3f, 0.3f)]
+    [InlineData("", 1f, 1f)]
+    [InlineData("width='0.2' height='0.6'", 0.2f, 0.6f)]
+    public void ImageSizeCopiesAMissingSideAndMissingMaterialGetsAPlaceholder(string size, float width, float height)
+    {
+        var image = SourceModel.Parse("<img material='Nope' " + size + "/>").Images[0];
+        Assert.Equal(width, image.width);
+        Assert.Equal(height, image.height);
+        Assert.Equal("Nope", image.material.name);
+    }
+
+    [Theory]
+    [InlineData("<u>x</u>")]
+    [InlineData("</b>x")]
+    [InlineData("<b/>x")]
+    [InlineData("<a>x</a>")]
+    [InlineData("<a href='#m' id='n'>x")]
+    [InlineData("<marker name='a' name='b'/>x")]
+    [InlineData("<img width='1'/>x")]
+    [InlineData("<img material='m' size='1'/>x")]
+    [InlineData("<img material='m' width='wide'/>x")]
+    public void TagNotUnderstoodStaysText(string markup)
+    {
+        Assert.Equal(markup, new string(Assert.Single(SourceModel.Parse(markup).TextRuns).content));
+    }
+}
