@@ -34,12 +34,17 @@ public class PaginatedTextTests : Scene
         return string.Join("|", text.GetComponentsInChildren<TextPane>().Select(p => Glyphs(p.canvasRenderer.GetMesh().uv, 0)));
     }
 
+    static Vector3[] Corners(NobleText text)
+    {
+        return text.GetComponentInChildren<TextPane>().canvasRenderer.GetMesh().vertices;
+    }
+
     static ReaderText Reader(string text, int views)
     {
         ReaderText reader = null;
         Host.Build(() =>
         {
-            reader = Make<AbstractReaderController>().readerText;
+            reader = Make<ReaderText>();
             reader.font = new Font();
             reader.bounds = new Bounds { size = new Vector3(1f, 0.3f, 0f) };
             reader.targets = Enumerable.Range(0, views).Select(i => Go("view" + i)).ToArray();
@@ -66,17 +71,20 @@ public class PaginatedTextTests : Scene
     [Fact]
     public void ReaderTextPagesAcrossViewsAndLinkJumpsToMarker()
     {
-        var reader = Reader("<marker name=\"top\"/>" + Lines(9) + "\n<a href=\"#top\">back</a>", 2);
+        var reader = Reader("<a href=\"#end\">go</a>\n" + Lines(8) + "\n<marker name=\"end\"/>end", 2);
+        var controller = reader.gameObject.AddComponent<AbstractReaderController>();
         Assert.True(AbstractReaderController.isAnyReaderLive);
         Assert.True(Laid(() => reader.pageCount == 2));
         Host.Step();
-        Assert.Equal("line0line1line2|line3line4line5", Shown(reader));
+        Assert.Equal("goline0line1|line2line3line4", Shown(reader));
         reader.page = 1;
-        Assert.True(Laid(() => Shown(reader) == "line6line7line8|back"));
-        reader.targets[1].GetComponentInChildren<ReaderTapProxy>().SendMessage("OnMouseUpAsButton");
+        Assert.True(Laid(() => Shown(reader) == "line5line6line7|end"));
+        reader.page = 0;
         Host.Step();
-        Assert.Equal("line0line1line2|line3line4line5", Shown(reader));
-        reader.GetComponent<AbstractReaderController>().enabled = false;
+        reader.targets[0].GetComponentInChildren<ReaderTapProxy>().SendMessage("OnMouseUpAsButton");
+        Host.Step();
+        Assert.Equal("line5line6line7|end", Shown(reader));
+        controller.enabled = false;
         Assert.False(AbstractReaderController.isAnyReaderLive);
     }
 
@@ -85,17 +93,19 @@ public class PaginatedTextTests : Scene
     {
         var storm = new Material((Shader)null);
         Host.AddResource("Storm", storm);
-        var noble = Noble("<img material=\"Storm\" width=\"0.2\"/><marker name=\"top\"/>" + Lines(3) + "\n<a href=\"#top\">back</a>");
+        var noble = Noble("<img material=\"Storm\" width=\"0.2\"/><a href=\"#end\">go</a>\n" + Lines(2) + "\n<marker name=\"end\"/>end");
         Assert.True(Laid(() => noble.PageCount == 2));
         Host.Step();
-        Assert.Equal("line0|line1|line2", Shown(noble));
+        Assert.Equal("go|line0|line1", Shown(noble));
         Assert.Same(storm, noble.GetComponentInChildren<ImagePane>().material);
         noble.GoToNextPage();
         Host.Step();
-        Assert.Equal("back", Shown(noble));
+        Assert.Equal("end", Shown(noble));
+        noble.Page = 0;
+        Host.Step();
         noble.GetComponentInChildren<EventTrigger>().OnPointerClick(new PointerEventData(null));
         Host.Step();
-        Assert.Equal("line0|line1|line2", Shown(noble));
+        Assert.Equal("end", Shown(noble));
     }
 
     [Fact]
@@ -125,15 +135,34 @@ public class PaginatedTextTests : Scene
     }
 
     [Fact]
+    public void NobleTextWithNoColumnsShowsOne()
+    {
+        var noble = Noble("line0", 1);
+        noble.style.columnCount = 0;
+        Assert.True(Laid(() => Shown(noble) == "line0"));
+    }
+
+    [Fact]
     public void PageWithAnImageStillStartsAtTheTopLine()
     {
         var noble = Noble(Lines(5) + "\nab<img material=\"Storm\" width=\"0.2\"/>cd", 1, 200f);
         Assert.True(Laid(() => noble.PageCount == 2));
         Host.Step();
-        var top = noble.GetComponentInChildren<TextPane>().canvasRenderer.GetMesh().vertices[0].y;
+        var top = Corners(noble)[0].y;
         noble.Page = 1;
         Host.Step();
-        Assert.Equal(top, noble.GetComponentInChildren<TextPane>().canvasRenderer.GetMesh().vertices[0].y);
+        Assert.Equal(top, Corners(noble)[0].y);
+    }
+
+    [Fact]
+    public void WrappedLineIsJustifiedToTheRightMargin()
+    {
+        var noble = Noble("aa bb cc", 1);
+        var reader = Reader(string.Concat(Enumerable.Repeat("word ", 10)), 1);
+        Assert.True(Laid(() => Shown(noble) != "" && reader.pageCount == 1));
+        Host.Step();
+        Assert.Equal(50f, Corners(noble).Max(v => v.x));
+        Assert.Equal(0.5f, reader.targets[0].GetComponent<MeshFilter>().mesh.vertices.Max(v => v.x), 4);
     }
 
     [Fact]
@@ -155,7 +184,7 @@ public class PaginatedTextTests : Scene
     public void ReaderWithoutFontOrRoomLogsAnErrorAndHasNoPage(bool font, float width, float height)
     {
         var reader = Reader("text", 1);
-        reader.font = font ? reader.font : null;
+        if (!font) reader.font = null;
         reader.bounds = new Bounds { size = new Vector3(width, height, 0f) };
         Host.Run(0.1f);
         Assert.Equal(0, reader.pageCount);
