@@ -677,8 +677,8 @@ namespace DranoRia.NobleText
 						plainTextRunLine.Clear();
 						imageCollection.Clear();
 
-						// Remember where this page starts, so layout can restart here when an image is placed.
-						// The next page starts after the character that broke this one.
+						// Remember where the next page starts, just after the character that broke this one,
+						// so layout can restart there when an image is placed.
 						pageBreakIndex = charIndex + 1;
 					}
 
