@@ -677,8 +677,9 @@ namespace DranoRia.NobleText
 						plainTextRunLine.Clear();
 						imageCollection.Clear();
 
-						// Remember where this page starts, so layout can restart here when an image is placed.
-						pageBreakIndex = charIndex - nonBreakingPart.chars.Count;
+						// Remember where the next page starts, just after the character that broke this one,
+						// so layout can restart there when an image is placed.
+						pageBreakIndex = charIndex + 1;
 					}
 
 					// Images for a page are collected only at the first character after a page
