@@ -17,10 +17,7 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool useGravity = true;
-        public bool isKinematic;
         public RigidbodyConstraints constraints;
-        public Vector3 velocity;
-        public Vector3 angularVelocity;
 
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
@@ -110,8 +107,6 @@ namespace UnityEngine
 
         public void Play() { playing = true; }
 
-        public void Stop() { playing = false; }
-
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { lastOneShot = clip; }
     }
 
@@ -139,7 +134,6 @@ namespace UnityEngine
     {
         float alphaValue = 1f;
         public bool interactable = true;
-        public bool blocksRaycasts = true;
 
         public float alpha { get { return alphaValue; } set { alphaValue = Mathf.Clamp01(value); } }
     }
@@ -273,8 +267,6 @@ namespace UnityEngine
                 if (value < submeshes.Count) submeshes.RemoveRange(value, submeshes.Count - value);
             }
         }
-
-        public int[] triangles { get { return GetTriangles(0); } set { SetTriangles(value, 0); } }
 
         public void SetTriangles(int[] triangles, int submesh)
         {

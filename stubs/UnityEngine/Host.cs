@@ -379,13 +379,9 @@ namespace UnityEngine
             Build(() => SceneManager.Activate(index));
         }
 
-        internal static T Clone<T>(T original, Vector3? position, Quaternion? rotation, Transform parent) where T : Object
+        internal static T Clone<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            var go = original as GameObject ?? (original as Component)?.gameObject;
-            if (go == null)
-            {
-                return (T)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
-            }
+            var go = original as GameObject ?? ((Component)(Object)original).gameObject;
             var map = new Dictionary<Object, Object>();
             buildDepth++;
             GameObject copy;
@@ -394,9 +390,8 @@ namespace UnityEngine
                 copy = CloneTree(go, map);
                 foreach (var pair in map.Where(p => p.Key is Component).ToArray()) CopyFields(pair.Key, pair.Value, map);
                 copy.name = go.name + "(Clone)";
-                if (parent != null) copy.transform.SetParent(parent, false);
-                if (position.HasValue) copy.transform.position = position.Value;
-                if (rotation.HasValue) copy.transform.rotation = rotation.Value;
+                copy.transform.position = position;
+                copy.transform.rotation = rotation;
                 foreach (var mb in copy.GetComponentsInChildren<MonoBehaviour>(true)) pendingAwake.Add(mb);
             }
             finally { buildDepth--; }

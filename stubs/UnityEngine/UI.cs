@@ -17,7 +17,6 @@ namespace UnityEngine.UI
         [NonSerialized] internal bool dirty = true;
         Color colorValue = Color.white;
         Material materialValue;
-        public bool raycastTarget = true;
 
         public Color color { get { return colorValue; } set { colorValue = value; SetVerticesDirty(); } }
 
@@ -29,11 +28,9 @@ namespace UnityEngine.UI
 
         public RectTransform rectTransform { get { return transform as RectTransform; } }
 
-        public virtual bool Raycast(Vector2 sp, Camera eventCamera) { return raycastTarget; }
+        public virtual bool Raycast(Vector2 sp, Camera eventCamera) { return true; }
 
         public void SetVerticesDirty() { dirty = true; }
-
-        public void SetAllDirty() { dirty = true; }
 
         protected virtual void OnPopulateMesh(Mesh m) { m.Clear(); }
 
@@ -90,32 +87,13 @@ namespace UnityEngine.UI
 
     public struct ColorBlock
     {
-        public Color normalColor;
-        public Color highlightedColor;
-        public Color pressedColor;
-        public Color selectedColor;
         public Color disabledColor;
-        public float colorMultiplier;
-        public float fadeDuration;
-
-        public static ColorBlock defaultColorBlock
-        {
-            get
-            {
-                var grey = new Color(0.78f, 0.78f, 0.78f, 0.5f);
-                return new ColorBlock
-                {
-                    normalColor = Color.white, highlightedColor = Color.white, pressedColor = grey,
-                    selectedColor = Color.white, disabledColor = grey, colorMultiplier = 1f, fadeDuration = 0.1f,
-                };
-            }
-        }
     }
 
     public class Selectable : MonoBehaviour
     {
         public bool interactable = true;
-        public ColorBlock colors = ColorBlock.defaultColorBlock;
+        public ColorBlock colors = new ColorBlock { disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f) };
         public Graphic targetGraphic;
 
         public Image image { get { return (targetGraphic ?? GetComponent<Graphic>()) as Image; } set { targetGraphic = value; } }
@@ -143,8 +121,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) { listeners.Add(call); }
 
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-
         public void Invoke() { foreach (var call in listeners.ToArray()) call(); }
     }
 
@@ -153,8 +129,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-
-        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
 
         public void Invoke(T0 arg0) { foreach (var call in listeners.ToArray()) call(arg0); }
     }
@@ -211,8 +185,6 @@ namespace UnityEngine.SceneManagement
         static Scene active = new Scene { name = "", buildIndex = -1 };
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-
-        public static int sceneCountInBuildSettings { get { return scenes.Length; } }
 
         public static Scene GetActiveScene() { return active; }
 
