@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -21,8 +22,11 @@ public abstract class Scene : IDisposable
 
     public void Dispose()
     {
+        // The engine stand-in only logs what a script throws inside a frame: that fails the test.
+        var thrown = Host.Logs.Where(l => l.StartsWith("Exception: ")).ToList();
         Host.Reset();
         File.Delete(Host.PlayerPrefsPath);
+        Assert.Empty(thrown);
     }
 
     /// <summary>A new object holding a new T, under parent when given.</summary>
