@@ -54,7 +54,7 @@ public class DisableTranslations : MonoBehaviour {
         }
         else
         {
-            disableTranslations = true;
+            disableTranslations = false;
             disTransBtnText.enabled = true;
             enableTransBtnText.enabled = false;
             originalLenguagesText.enabled = false;
@@ -70,8 +70,8 @@ public class DisableTranslations : MonoBehaviour {
 
     /// <summary>
     /// Starts two coroutines: one runs after 0.01 s using the flag as it was before the press, and
-    /// the other flips the flag after 0.25 s and runs the opposite action. The action that runs
-    /// last follows the flipped flag.
+    /// the other flips the flag after 0.25 s and runs the action the flipped flag calls for,
+    /// which is the same one. The first press switches the translation off.
     /// </summary>
     public void DisEnTranslationBtnPressed()
     {

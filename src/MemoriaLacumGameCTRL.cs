@@ -246,16 +246,16 @@ public class MemoriaLacumGameCTRL : MonoBehaviour
 
     private void CounterTimer()
     {
-        // For 125.7 s: min = 2, seconds = 5.7, and "00" rounds that, giving "02 : 06".
+        // For 125.7 s: min = 2, seconds = 5 (whole seconds), giving "02 : 05".
         min = Mathf.Floor(currentTime / 60);
-        seconds = currentTime % 60;
+        seconds = Mathf.Floor(currentTime % 60);
         timerString = min.ToString("00") + " : " + seconds.ToString("00");
     }
 
     private void NormalTimer()
     {
         min = Mathf.Floor(currentTime / 60);
-        seconds = currentTime % 60;
+        seconds = Mathf.Floor(currentTime % 60);
         timerString = min.ToString("00") + " : " + seconds.ToString("00");
     }
 

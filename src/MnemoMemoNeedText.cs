@@ -19,9 +19,8 @@ public class MnemoMemoNeedText : MonoBehaviour {
 	// Update is called once per frame
 	void Update ()
     {
-        // Example: targetLevel 10, level 8 gives 3. The +1 counts the current level as still
-        // needed.
-        GetComponent<Text>().text = (nMemosineLevelCTRL.targetLevel - nMemosineLevelCTRL.gameManager.level + 1).ToString();
+        // Example: targetLevel 10, level 8 gives 2; at the target level (the win) it reads 0.
+        GetComponent<Text>().text = (nMemosineLevelCTRL.targetLevel - nMemosineLevelCTRL.gameManager.level).ToString();
 
     }
 }

@@ -73,12 +73,12 @@ public class SlidingPuzzleLevelCTRL : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Win and lose checks run every frame, even before shuffling is done, so both panels can end
-	/// up active together.
+	/// Win and lose checks run every frame, even before shuffling is done. The countdown stops once
+	/// the puzzle is solved, so a solved puzzle cannot run out of time.
 	/// </summary>
 	private void Update () {
 
-		if (slidePuzzleLevelMode == SlidePuzzleLevelMode.CountDownMode && st_PuzzleDisplay.juggleActionCompleted) {
+		if (slidePuzzleLevelMode == SlidePuzzleLevelMode.CountDownMode && st_PuzzleDisplay.juggleActionCompleted && !win) {
 			TimeLevelGame ();
 		} else if (slidePuzzleLevelMode == SlidePuzzleLevelMode.MovesMode && st_PuzzleDisplay.juggleActionCompleted) {
 			MovesLevelGame ();
@@ -148,17 +148,17 @@ public class SlidingPuzzleLevelCTRL : MonoBehaviour {
 
 
 	/// <summary>
-	/// Example: 125.4 seconds gives min 2 and seconds 5.4, shown as "02 : 05".
+	/// Example: 125.4 seconds gives min 2 and seconds 5, shown as "02 : 05".
 	/// </summary>
 	void CounterTimer () {
 		min = Mathf.Floor (currentTime / 60);
-		seconds = currentTime % 60;
+		seconds = Mathf.Floor (currentTime % 60);
 		timerString = min.ToString ("00") + " : " + seconds.ToString ("00");
 	}
 
 	void NormalTimer () {
 		min = Mathf.Floor (currentTime / 60);
-		seconds = currentTime % 60;
+		seconds = Mathf.Floor (currentTime % 60);
 		timerString = min.ToString ("00") + " : " + seconds.ToString ("00");
 	}
 }

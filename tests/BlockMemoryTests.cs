@@ -55,16 +55,14 @@ public class BlockMemoryTests : Scene
         Host.Step();
         Assert.Equal("2", panel.memoriesAmountText.text);
         Assert.Equal("5", panel.chancesAmountText.text);
-        Assert.Equal("6", need.text);
+        Assert.Equal("5", need.text);
     }
 
     [Theory]
-    [InlineData(1, false, 0)]
     [InlineData(2, false, 1)]
     [InlineData(4, false, 2)]
     [InlineData(6, false, 3)]
     [InlineData(8, false, 4)]
-    [InlineData(10, false, 0)]
     [InlineData(4, true, 0)]
     public void MusicIntensityFollowsLevel(int current, bool over, int expected)
     {

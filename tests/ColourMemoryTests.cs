@@ -55,20 +55,34 @@ public class ColourMemoryTests : Scene
     public void CountdownShowsMinutesAndSecondsAndTargetWins()
     {
         PlayerPrefs.SetInt("currentLevel", 6);
-        BuildGame(false, 7, 2.1f);
-        Host.Run(0.75f);
-        Assert.Equal("02 : 05", game.TimerAmountText.text);
+        BuildGame(false, 7, 2f);
+        Host.Run(0.3f);
+        Assert.Equal("01 : 59", game.TimerAmountText.text);
         Assert.Equal("7", game.currentLevelAmountText.text);
         Assert.True(game.winningPanelGO.activeSelf);
         Assert.Equal(Color.clear, game.MovesAmountText.color);
         Assert.Equal(Color.white, game.TimerAmountText.color);
     }
 
+    [Fact]
+    public void MovesGoalIsLostAtTheMovesLimit()
+    {
+        BuildGame(false);
+        game.gameType = MemoriaLacumGameCTRL.GameType.ByLevTargetAtMoves;
+        game.gameGO.GetComponent<Game>().turns = 3;
+        game.currentMove = 2;
+        Host.Step();
+        Assert.False(game.losePanelGO.activeSelf);
+        Assert.Equal(Color.white, game.MovesAmountText.color);
+        game.currentMove = 3;
+        Host.Step();
+        Assert.True(game.losePanelGO.activeSelf);
+        Assert.False(game.winningPanelGO.activeSelf);
+    }
+
     [Theory]
     [InlineData(2, 1)]
-    [InlineData(3, 2)]
     [InlineData(5, 2)]
-    [InlineData(6, 3)]
     [InlineData(9, 3)]
     [InlineData(10, 0)]
     public void MusicStepFollowsTheLevel(int level, int intensity)

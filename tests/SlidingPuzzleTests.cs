@@ -31,16 +31,18 @@ public class SlidingPuzzleTests : Scene
     [Fact]
     public void CountdownShowsTheTimeAndCompletionWins()
     {
-        BuildPuzzle(Mode.CountDownMode, 125.5f);
+        BuildPuzzle(Mode.CountDownMode, 120f);
         Assert.False(puzzle.timerAmountText.enabled);
         board.juggleActionCompleted = true;
         Host.Step(0.1f);
         Assert.True(puzzle.timerAmountText.enabled);
-        Assert.Equal("02 : 05", puzzle.timerAmountText.text);
+        Assert.Equal("01 : 59", puzzle.timerAmountText.text);
         board.Complete = true;
         Host.Step();
+        Host.Step(120f);
         Assert.True(puzzle.winningPanel.activeSelf);
         Assert.False(puzzle.loosingPanel.activeSelf);
+        Assert.True(puzzle.gosToDeactInWLActions[0].activeSelf);
     }
 
     [Theory]

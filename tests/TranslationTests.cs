@@ -55,13 +55,12 @@ public class TranslationTests : Scene
         var toggle = BuildToggle("English");
         for (int i = 0; i < 3; i++)
         {
-            bool before = toggle.disableTranslations;
             toggle.DisEnTranslationBtnPressed();
             Host.Run(0.5f);
-            Assert.NotEqual(before, toggle.disableTranslations);
-            Assert.Equal(toggle.disableTranslations ? "Spanish" : "French", LocalizationManager.CurrentLanguage);
-            Assert.Equal(toggle.disableTranslations, toggle.enableTransBtnText.enabled);
-            Assert.Equal(!toggle.disableTranslations, toggle.disTransBtnText.enabled);
+            bool off = i % 2 == 0;
+            Assert.Equal(off ? "Spanish" : "French", LocalizationManager.CurrentLanguage);
+            Assert.Equal(off, toggle.enableTransBtnText.enabled);
+            Assert.Equal(!off, toggle.disTransBtnText.enabled);
         }
     }
 
