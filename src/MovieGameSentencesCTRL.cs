@@ -25,7 +25,7 @@ public class WordsInRoundGame
 
 /// <summary>
 /// Runs one round per scene load; lives and rounds passed persist across reloads through
-/// PlayerPrefs.
+/// PlayerPrefs until the game ends.
 /// </summary>
 public class MovieSentecesGame : MonoBehaviour
 {
@@ -203,7 +203,7 @@ public class MovieSentecesGame : MonoBehaviour
     /// </summary>
     public void AddWordTotheAnswerbyText(string wordToAdd)
     {
-        // Words beyond the expected count are ignored.
+        // Words beyond the expected count change nothing: the round is already decided.
         if(wordsPlayed < numOfWordsInCorrectSent)
         {
             // The first word has no leading space, so the built string can equal correctSentece
@@ -228,12 +228,14 @@ public class MovieSentecesGame : MonoBehaviour
                                                    // formada bajo las reglas del juego.
             }
         }
+        else return;
 
         // Exact, case-sensitive string comparison, checked after every added word.
         if (correctSentece == sentencePlayed)
         {
             correctWord = true;
-            // Saved right away, so the next scene load starts on the following round.
+            // Saved right away, so the next scene load starts on the following round (RoundOver
+            // clears it when the game ends).
             roundPassed += 1;
             PlayerPrefs.SetInt("MovieGameRPassed", roundPassed);
             RoundOver();
@@ -265,6 +267,17 @@ public class MovieSentecesGame : MonoBehaviour
         currentRound += 1;
 
         enemyAvatarPanelGO.SetActive(true);
+        enemyLoseRound.SetActive(correctWord);
+        enemyWinsRound.SetActive(!correctWord);
+
+        // Game over either way: the saved values are cleared, so the next start is a new game.
+        if (lives == 0 || roundPassed == totalRounds)
+        {
+            enemyWinsGame.SetActive(lives == 0);
+            enemyLoseGame.SetActive(lives > 0);
+            PlayerPrefs.DeleteKey("MGameLives");
+            PlayerPrefs.DeleteKey("MovieGameRPassed");
+        }
     }
 
     public void NextRound()

@@ -18,7 +18,7 @@ public class MovieGameTests : Scene
         game.wordToPlayBtnPrefab.AddComponent<WordByTextPressed>();
         var board = Go("WordsBoardByGOsRefs");
         for (int i = 0; i < 20; i++) Make<RectTransform>("ref" + i, board);
-        foreach (var sentence in new[] { "to be or not", "may the force" })
+        foreach (var sentence in new[] { "to be or not", "may the force", "i am your father" })
         {
             var words = sentence.Split().Concat(Enumerable.Range(0, 20).Select(n => "w" + n)).Take(20).ToArray();
             game.wordsInRoundGame.Add(new WordsInRoundGame { correctSentence = sentence, wordsInGamePlay = words });
@@ -33,8 +33,32 @@ public class MovieGameTests : Scene
         foreach (var word in words) buttons.First(b => b.answerBtnString == word).AddTheWordTotheAnswer();
     }
 
+    // Plays the round's sentence, right or in reverse order, then one word more, which changes nothing.
+    void Round(bool right)
+    {
+        var words = game.correctSentece.Split();
+        Play((right ? words : words.Reverse()).Append(words[0]).ToArray());
+        Assert.True(game.enemyAvatarPanelGO.activeSelf);
+        Assert.Equal(right, game.enemyLoseRound.activeSelf);
+        Assert.Equal(!right, game.enemyWinsRound.activeSelf);
+    }
+
+    void Next()
+    {
+        game.NextRound();
+        Host.Step();
+        Host.Step();
+    }
+
+    void AssertNewGame()
+    {
+        Next();
+        Assert.Equal("1 / 3", game.roundsAmountText.text);
+        Assert.Equal("3", game.livesAmountText.text);
+    }
+
     [Fact]
-    public void RightSentenceWinsTheRoundAndTheNextRoundLoads()
+    public void RoundsLoadInTurnUntilTheLivesRunOutOrEveryRoundIsPassed()
     {
         Host.SetScenes("movie");
         SceneManager.sceneLoaded += (s, m) => BuildRound();
@@ -42,16 +66,23 @@ public class MovieGameTests : Scene
         Host.Step();
         Assert.Equal("4", game.numOfWordsHintText.text);
         Assert.Equal(20, Object.FindObjectsOfType<WordByTextPressed>().Select(b => b.answerBtnString).Distinct().Count());
-        Play("to", "be", "or", "not");
+        Round(true);
         Assert.Equal("to be or not", game.answerByText.text);
-        Assert.True(game.enemyAvatarPanelGO.activeSelf);
-        game.NextRound();
-        Host.Step();
-        Host.Step();
-        Assert.Equal("2 / 2", game.roundsAmountText.text);
+        Next();
+        Assert.Equal("2 / 3", game.roundsAmountText.text);
         Assert.Equal("Level:1", level.text);
-        Play("may", "the", "force");
-        Assert.Equal(2, PlayerPrefs.GetInt("MovieGameRPassed"));
+        // One round won, then three lost: the lives run out at round 2.
+        foreach (var right in new[] { false, false }) { Round(right); Next(); }
+        Round(false);
+        Assert.True(game.enemyWinsGame.activeSelf);
+        Assert.False(game.enemyLoseGame.activeSelf);
+        AssertNewGame();
+        // A new game: one round lost, then every round won.
+        foreach (var right in new[] { false, true, true }) { Round(right); Next(); }
+        Round(true);
+        Assert.True(game.enemyLoseGame.activeSelf);
+        Assert.False(game.enemyWinsGame.activeSelf);
+        AssertNewGame();
     }
 
     [Fact]
