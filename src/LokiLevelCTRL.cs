@@ -161,8 +161,7 @@ public class LokiLevelCTRL : MonoBehaviour
 
         Array.Resize(ref magicDicesInitPos, magicDices.Length);
         Array.Resize(ref magicDicesText, magicDices.Length);
-        // Room for six face renderers. Later results are stored into a buffer sized from this, so
-        // a magic die with more than six child renderers would overflow it.
+        // Room for the magic die's six face renderers, one for each number it can show.
         Array.Resize(ref magicDiceSpriteRend, 6);
         Array.Resize(ref magicDicesFacesSprites, magicDiceSpriteRend.Length);
         for (int i = 0; i < magicDices.Length; i++)
@@ -251,7 +250,8 @@ public class LokiLevelCTRL : MonoBehaviour
     }
 
     /// <summary>
-    /// Also clears the player and Loki throw flags and hands control to Computation.
+    /// Also clears the player and Loki throw flags and the magic die's last number, and hands
+    /// control to Computation.
     /// </summary>
     public void magicDiceThrow()
     {
@@ -262,6 +262,7 @@ public class LokiLevelCTRL : MonoBehaviour
                 magicDices[i].gameObject.GetComponent<Rigidbody>().useGravity = true;
                 magicDices[i].gameObject.GetComponent<Spinner>().Trigger();
                 magicDices[i].gameObject.GetComponent<Thrower>().Trigger();
+                magicDices[i].gameObject.GetComponent<DiceIndependentResult>().diceResult = 0;
                 // The flags are set inside the loop, so with no magic dice the state never
                 // advances.
                 playerThrowed = false;
@@ -353,8 +354,8 @@ public class LokiLevelCTRL : MonoBehaviour
                 break;
             case RoundState.Computation:
                 // Runs every frame while the state is Computation. Scoring only happens once the
-                // magic die has settled on one of the four named faces, which then moves the state
-                // to EndRound.
+                // magic die has shown its number for this throw and that face is one of the four
+                // named ones, which then moves the state to EndRound.
                 EndRoundDicesResultAction();
                 StartCoroutine(UIStatesActions(5));
                 break;
@@ -413,7 +414,7 @@ public class LokiLevelCTRL : MonoBehaviour
     }
 
     /// <summary>
-    /// Copies each die's reported result, then reads the magic die's face sprites to decide which
+    /// Copies each die's reported result, then reads the face the magic die showed to decide which
     /// player die is cancelled.
     /// </summary>
     void EndRoundDicesResultAction()
@@ -430,16 +431,14 @@ public class LokiLevelCTRL : MonoBehaviour
 
         for (int i = 0; i < magicDices.Length; i++)
         {
-            // Overwrites the buffer with this die's child renderers, so the number of child
-            // renderers sets how far the loop below runs.
+            // The child renderers are the faces in face order; only the face of the number shown
+            // on this throw counts (0 while the die still rolls).
             magicDiceSpriteRend = magicDices[i].GetComponentsInChildren<SpriteRenderer>();
-           
-            for (int y = 0; y < magicDiceSpriteRend.Length; y++)
+            int y = magicDices[i].gameObject.GetComponent<DiceIndependentResult>().diceResult - 1;
+            if (y >= 0)
             {
                 magicDicesFacesSprites[y] = magicDiceSpriteRend[y].sprite;
 
-                // Each face whose sprite name matches an action name triggers scoring. If several
-                // child faces match, the totals are added more than once in the same frame.
                 if (magicDicesFacesSprites[y].name == addFacesActionName)
                 {
                     Debug.Log("MAGIC DICE: DICE WHITE BLOCKED!");

@@ -19,7 +19,10 @@ public class DiceDuelTests : Scene
         return die;
     }
 
-    void BuildDuel(int rounds, string face = "White")
+    // The magic die's six faces, in face order: White adds, Blue rests, Green multiplies, None divides.
+    static readonly string[] Faces = { "White", "Blue", "Green", "None", "White", "Blue" };
+
+    void BuildDuel(int rounds)
     {
         Host.Build(() =>
         {
@@ -27,8 +30,8 @@ public class DiceDuelTests : Scene
             duel.totalRounds = rounds;
             duel.timeBetwStates = 1f;
             duel.playerDices = new[] { Die("p1"), Die("p2"), Die("p3") };
-            duel.lokiDices = new[] { Die("l1"), Die("l2") };
-            duel.magicDices = new[] { Die("m", face) };
+            duel.lokiDices = new[] { Die("l1"), Die("l2"), Die("l3") };
+            duel.magicDices = new[] { Die("m", Faces) };
             duel.addFacesActionName = "White";
             duel.restFacesActionName = "Blue";
             duel.multFacesActionName = "Green";
@@ -57,10 +60,10 @@ public class DiceDuelTests : Scene
         Assert.True(Host.RunUntil(() => duel.roundState == LokiLevelCTRL.RoundState.EndRound, 10f));
         var player = duel.playerDices.Select(d => d.GetComponent<DiceIndependentResult>().diceResult).ToArray();
         var loki = duel.lokiDices.Select(d => d.GetComponent<DiceIndependentResult>().diceResult).ToArray();
-        Assert.All(player.Concat(loki), n => Assert.InRange(n, 1, 6));
-        Assert.Equal(player[0] + player[1], duel.playerTotal);
-        Assert.Equal(loki.Sum(), duel.lokiTotal);
-        Assert.True(duel.magicDiceWhiteBLockedText.enabled);
+        // The face of the magic die's number cancels a player die (3, 2, 1) or takes 10 from Loki.
+        int m = duel.magicDices[0].GetComponent<DiceIndependentResult>().diceResult;
+        Assert.Equal(Faces[m - 1], duel.magicFaceResultImgUI.sprite.name);
+        Assert.Equal(player.Sum() + loki.Sum() - new[] { player[2], player[1], player[0], 10, player[2], player[1] }[m - 1], duel.playerTotal + duel.lokiTotal);
         Assert.True(duel.nextRoundBtn.interactable);
         duel.NextRoundAction();
         Host.Step();
@@ -69,28 +72,34 @@ public class DiceDuelTests : Scene
 
     static void Show(Dice[] dice, params int[] n) { for (int i = 0; i < n.Length; i++) dice[i].onShowNumber.Invoke(n[i]); }
 
-    // Player 3, 5, 2 and Loki 4, 4: the magic face cancels a player die or takes 10 from Loki.
-    // With two rounds the final panel opens as round 2 starts; a tie goes to Loki.
+    // Player 1, 6, 3 and Loki 5, 2, 4 in both rounds; nothing is scored while the magic die rolls
+    // (in round 2 it still holds round 1's number), then its face scores the round once.
+    // With three rounds the final panel opens as round 3 starts; a tie goes to Loki.
     [Theory]
-    [InlineData("White", 8, 8)]
-    [InlineData("Blue", 5, 8)]
-    [InlineData("Green", 7, 8)]
-    [InlineData("None", 10, -2)]
-    public void MagicFaceCancelsADieAndTheLastRoundPicksTheWinner(string face, int player, int loki)
+    [InlineData(1, 7, 11)]
+    [InlineData(2, 4, 11)]
+    [InlineData(3, 9, 11)]
+    [InlineData(4, 10, 1)]
+    public void MagicFaceCancelsADieAndTheLastRoundPicksTheWinner(int magic, int player, int loki)
     {
-        BuildDuel(2, face);
-        Host.Step();
-        duel.PlayerThrow();
-        Assert.True(Host.RunUntil(() => duel.roundState == LokiLevelCTRL.RoundState.Computation, 10f));
-        Show(duel.playerDices, 3, 5, 2);
-        Show(duel.lokiDices, 4, 4);
-        Host.Step();
-        Assert.Equal(LokiLevelCTRL.RoundState.EndRound, duel.roundState);
-        Assert.Equal((player, loki), (duel.playerTotal, duel.lokiTotal));
-        Assert.Equal(loki.ToString(), duel.lokiTotalText.text);
-        Assert.Equal("5", duel.playerDiceText[1].text);
-        Assert.False(duel.winningPanelGO.activeSelf || duel.loosingPanelGO.activeSelf);
-        duel.NextRoundAction();
+        BuildDuel(3);
+        for (int round = 0; round < 2; round++)
+        {
+            Host.Step();
+            duel.PlayerThrow();
+            Assert.True(Host.RunUntil(() => duel.roundState == LokiLevelCTRL.RoundState.Computation, 10f));
+            Show(duel.playerDices, 1, 6, 3);
+            Show(duel.lokiDices, 5, 2, 4);
+            Host.Step();
+            Assert.Equal((LokiLevelCTRL.RoundState.Computation, round * player, round * loki), (duel.roundState, duel.playerTotal, duel.lokiTotal));
+            Show(duel.magicDices, magic);
+            Host.Step();
+            Assert.Equal((LokiLevelCTRL.RoundState.EndRound, (round + 1) * player, (round + 1) * loki), (duel.roundState, duel.playerTotal, duel.lokiTotal));
+            Assert.Equal(duel.lokiTotal.ToString(), duel.lokiTotalText.text);
+            Assert.Equal("6", duel.playerDiceText[1].text);
+            Assert.False(duel.winningPanelGO.activeSelf || duel.loosingPanelGO.activeSelf);
+            duel.NextRoundAction();
+        }
         Host.Step();
         Assert.Equal(player > loki, duel.winningPanelGO.activeSelf);
         Assert.Equal(player <= loki, duel.loosingPanelGO.activeSelf);
