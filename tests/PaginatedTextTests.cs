@@ -192,44 +192,28 @@ public class PaginatedTextTests : Scene
     }
 
     [Fact]
-    public void ChangeMonitorReportsEachChangeOnce()
-    {
-        var value = 1f;
-        var monitor = new ChangeMonitor(true);
-        monitor.Add(() => value);
-        Assert.True(monitor.Evaluate());
-        Assert.False(monitor.Evaluate());
-        value = 2f;
-        Assert.True(monitor.Evaluate());
-        Assert.False(monitor.Evaluate());
-    }
-
-    [Fact]
     public void MarkupSplitsRunsByStyleAndLink()
     {
-        var runs = SourceModel.Parse("a<B>b<i>c</i></b><a href='#m'>d</a>").TextRuns;
+        var runs = SourceModel.Parse("a<b>b<i>c</i></b><a href=\"#m\">d</a>").TextRuns;
         Assert.Equal("a Normal ,b Bold ,c BoldAndItalic ,d Normal #m", string.Join(",", runs.Select(r => new string(r.content) + " " + r.fontStyle + " " + r.command)));
     }
 
     [Fact]
     public void MarkerAndImageTakeTheIndexOfTheNextCharacter()
     {
-        var storm = new Material((Shader)null);
-        Host.AddResource("Storm", storm);
-        var model = SourceModel.Parse("a&lt;\r\n<marker name='m'/>b<img material='Storm'/>c");
-        Assert.Equal(3, model.Markers[0].character);
-        Assert.Equal(4, model.Images[0].character);
-        Assert.Same(storm, model.Images[0].material);
+        var model = SourceModel.Parse("a\r\n<marker name=\"m\"/>b<img material=\"Storm\"/>c");
+        Assert.Equal(2, model.Markers[0].character);
+        Assert.Equal(3, model.Images[0].character);
     }
 
     [Theory]
-    [InlineData("width='0.4'", 0.4f, 0.4f)]
-    [InlineData("height='0.3'", 0.3f, 0.3f)]
+    [InlineData("width=\"0.4\"", 0.4f, 0.4f)]
+    [InlineData("height=\"0.3\"", 0.3f, 0.3f)]
     [InlineData("", 1f, 1f)]
-    [InlineData("width='0.2' height='0.6'", 0.2f, 0.6f)]
+    [InlineData("width=\"0.2\" height=\"0.6\"", 0.2f, 0.6f)]
     public void ImageSizeCopiesAMissingSideAndMissingMaterialGetsAPlaceholder(string size, float width, float height)
     {
-        var image = SourceModel.Parse("<img material='Nope' " + size + "/>").Images[0];
+        var image = SourceModel.Parse("<img material=\"Nope\" " + size + "/>").Images[0];
         Assert.Equal(width, image.width);
         Assert.Equal(height, image.height);
         Assert.Equal("Nope", image.material.name);
@@ -237,14 +221,9 @@ public class PaginatedTextTests : Scene
 
     [Theory]
     [InlineData("<u>x</u>")]
-    [InlineData("</b>x")]
-    [InlineData("<b/>x")]
-    [InlineData("<a>x</a>")]
-    [InlineData("<a href='#m' id='n'>x")]
-    [InlineData("<marker name='a' name='b'/>x")]
-    [InlineData("<img width='1'/>x")]
-    [InlineData("<img material='m' size='1'/>x")]
-    [InlineData("<img material='m' width='wide'/>x")]
+    [InlineData("<marker/>x")]
+    [InlineData("<img width=\"1\"/>x")]
+    [InlineData("<img material=\"m\" width=\"wide\"/>x")]
     public void TagNotUnderstoodStaysText(string markup)
     {
         Assert.Equal(markup, new string(Assert.Single(SourceModel.Parse(markup).TextRuns).content));

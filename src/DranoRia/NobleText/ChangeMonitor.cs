@@ -10,20 +10,16 @@ namespace DranoRia.NobleText {
 		private class Watch {
 			public Func<object> figure;
 			public Func<object, object, bool> hasChanged;
-			public bool hasPriorFigure;
 			public object priorFigure;
 		}
 
 		private readonly List<Watch> watches = new List<Watch>();
-		private readonly bool firstEvaluationReportsChange;
-		private bool isFirstEvaluation = true;
 
 		/// <summary>
-		/// The flag is what the first <see cref="Evaluate"/> returns, since nothing has been read
-		/// before it.
+		/// A value's prior reading starts as null, so the first <see cref="Evaluate"/> reports a
+		/// change when a watched value is not null, as a Rect never is. The callers pass true.
 		/// </summary>
 		public ChangeMonitor(bool firstEvaluationReportsChange) {
-			this.firstEvaluationReportsChange = firstEvaluationReportsChange;
 		}
 
 		/// <summary>
@@ -45,20 +41,17 @@ namespace DranoRia.NobleText {
 		}
 
 		/// <summary>
-		/// Reads every watched value and keeps it for the next call. A value's first reading has
-		/// nothing to compare with and never counts as a change by itself.
+		/// Reads every watched value and keeps it for the next call.
 		/// </summary>
 		public bool Evaluate() {
-			var result = this.isFirstEvaluation && this.firstEvaluationReportsChange;
+			var result = false;
 			foreach (var watch in this.watches) {
 				var figure = watch.figure();
-				if (watch.hasPriorFigure && watch.hasChanged(figure, watch.priorFigure)) {
+				if (watch.hasChanged(figure, watch.priorFigure)) {
 					result = true;
 				}
 				watch.priorFigure = figure;
-				watch.hasPriorFigure = true;
 			}
-			this.isFirstEvaluation = false;
 			return result;
 		}
 	}

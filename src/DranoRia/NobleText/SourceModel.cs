@@ -8,8 +8,7 @@ namespace DranoRia.NobleText {
 	/// <summary>
 	/// Text with markup, read into plain text runs and the markers and images placed between their
 	/// characters. Tags: &lt;b&gt;, &lt;i&gt;, &lt;a href="command"&gt;, &lt;marker name="x"/&gt;,
-	/// &lt;img material="x" .../&gt;; entities: &amp;lt; &amp;gt; &amp;amp;. Anything else is
-	/// kept as text.
+	/// &lt;img material="x" .../&gt;. Anything else is kept as text.
 	/// </summary>
 	public class SourceModel {
 		/// <summary>
@@ -66,50 +65,26 @@ namespace DranoRia.NobleText {
 		public Marker[] Markers { get; private set; }
 		public Image[] Images { get; private set; }
 
-		// A whole tag at the current index: closing slash, name, quoted attributes, optional
-		// self-closing slash.
+		// A whole tag at the current index: closing slash, name, double-quoted attributes,
+		// optional self-closing slash.
 		static readonly Regex TagPattern = new Regex(
-			@"\G<(/?)([A-Za-z]+)((?:\s+[A-Za-z-]+\s*=\s*(?:""[^""]*""|'[^']*'))*)\s*(/?)>");
-		static readonly Regex AttributePattern = new Regex(
-			@"([A-Za-z-]+)\s*=\s*(?:""([^""]*)""|'([^']*)')");
-		static readonly string[] ImageAttributes = {
-			"material", "width", "height", "top", "left", "page",
-			"margin-top", "margin-bottom", "margin-left", "margin-right",
-		};
+			@"\G<(/?)(b|i|a|marker|img)((?:\s+[a-z-]+\s*=\s*""[^""]*"")*)\s*/?>");
+		static readonly Regex AttributePattern = new Regex(@"([a-z-]+)\s*=\s*""([^""]*)""");
 
 		/// <summary>
-		/// Never fails: a tag that is unknown, malformed, missing a required attribute, carrying
-		/// an unknown one, or closing nothing is kept as text. Tags left open run to the end.
-		/// "\r\n" and a lone "\r" become "\n".
+		/// Never fails: a tag missing its required attribute, or an image with a value that is
+		/// not a number, is kept as text. Tags left open run to the end. "\r\n" becomes "\n".
 		/// </summary>
 		public static SourceModel Parse(string text) {
-			text = text ?? string.Empty;
+			text = text.Replace("\r\n", "\n");
 			var builder = new Builder();
 			var index = 0;
 			while (index < text.Length) {
-				var c = text[index];
-				if (c == '<') {
-					var tag = TagPattern.Match(text, index);
-					if (tag.Success && builder.ApplyTag(tag)) {
-						index += tag.Length;
-						continue;
-					}
-				}
-				if (c == '&' && StartsWith(text, index, "&lt;")) {
-					builder.Append('<');
-					index += 4;
-				} else if (c == '&' && StartsWith(text, index, "&gt;")) {
-					builder.Append('>');
-					index += 4;
-				} else if (c == '&' && StartsWith(text, index, "&amp;")) {
-					builder.Append('&');
-					index += 5;
-				} else if (c == '\r') {
-					builder.Append('\n');
-					index += StartsWith(text, index, "\r\n") ? 2 : 1;
+				var tag = text[index] == '<' ? TagPattern.Match(text, index) : Match.Empty;
+				if (tag.Success && builder.ApplyTag(tag)) {
+					index += tag.Length;
 				} else {
-					builder.Append(c);
-					index += 1;
+					builder.Append(text[index++]);
 				}
 			}
 			builder.Flush();
@@ -118,15 +93,6 @@ namespace DranoRia.NobleText {
 				Markers = builder.markers.ToArray(),
 				Images = builder.images.ToArray(),
 			};
-		}
-
-		static bool StartsWith(string text, int index, string value) {
-			return string.CompareOrdinal(text, index, value, 0, value.Length) == 0;
-		}
-
-		static string DecodeEntities(string value) {
-			// &amp; goes last, so "&amp;lt;" becomes "&lt;" rather than "<".
-			return value.Replace("&lt;", "<").Replace("&gt;", ">").Replace("&amp;", "&");
 		}
 
 		/// <summary>
@@ -147,42 +113,24 @@ namespace DranoRia.NobleText {
 			public readonly List<Marker> markers = new List<Marker>();
 			public readonly List<Image> images = new List<Image>();
 
-			private int boldDepth;
-			private int italicDepth;
-			// Open links' commands, innermost last.
-			private readonly List<string> commands = new List<string>();
+			private bool bold;
+			private bool italic;
+			// The open link's command.
+			private string command;
 			private int characterCount;
 
 			private readonly StringBuilder pending = new StringBuilder();
 			private FontStyle pendingStyle;
 			private string pendingCommand;
 
-			FontStyle CurrentStyle {
-				get {
-					if (this.boldDepth > 0 && this.italicDepth > 0) {
-						return FontStyle.BoldAndItalic;
-					}
-					if (this.boldDepth > 0) {
-						return FontStyle.Bold;
-					}
-					return this.italicDepth > 0 ? FontStyle.Italic : FontStyle.Normal;
-				}
-			}
-
-			string CurrentCommand {
-				get {
-					return this.commands.Count > 0 ? this.commands[this.commands.Count - 1] : null;
-				}
-			}
-
 			public void Append(char c) {
-				var style = this.CurrentStyle;
-				var command = this.CurrentCommand;
-				if (this.pending.Length > 0 && (style != this.pendingStyle || command != this.pendingCommand)) {
+				// Bold is 1, Italic 2 and BoldAndItalic 3 in FontStyle.
+				var style = (FontStyle)((this.bold ? 1 : 0) + (this.italic ? 2 : 0));
+				if (this.pending.Length > 0 && (style != this.pendingStyle || this.command != this.pendingCommand)) {
 					this.Flush();
 				}
 				this.pendingStyle = style;
-				this.pendingCommand = command;
+				this.pendingCommand = this.command;
 				this.pending.Append(c);
 				this.characterCount++;
 			}
@@ -203,110 +151,57 @@ namespace DranoRia.NobleText {
 			/// not understood.
 			/// </summary>
 			public bool ApplyTag(Match tag) {
-				var closing = tag.Groups[1].Value.Length > 0;
-				var name = tag.Groups[2].Value.ToLowerInvariant();
-				var selfClosing = tag.Groups[4].Value.Length > 0;
-				var attributes = ReadAttributes(tag.Groups[3].Value);
-				if (attributes == null) {
-					return false;
+				var open = tag.Groups[1].Value.Length == 0;
+				var attributes = new Dictionary<string, string>();
+				foreach (Match attribute in AttributePattern.Matches(tag.Groups[3].Value)) {
+					attributes[attribute.Groups[1].Value] = attribute.Groups[2].Value;
 				}
-
-				if (closing) {
-					if (selfClosing || attributes.Count > 0) {
-						return false;
-					}
-					switch (name) {
-					case "b":
-						if (this.boldDepth == 0) {
-							return false;
-						}
-						this.boldDepth--;
-						return true;
-					case "i":
-						if (this.italicDepth == 0) {
-							return false;
-						}
-						this.italicDepth--;
-						return true;
-					case "a":
-						if (this.commands.Count == 0) {
-							return false;
-						}
-						this.commands.RemoveAt(this.commands.Count - 1);
-						return true;
-					default:
-						return false;
-					}
-				}
-
-				switch (name) {
+				string value = null;
+				switch (tag.Groups[2].Value) {
 				case "b":
-					if (selfClosing || attributes.Count > 0) {
-						return false;
-					}
-					this.boldDepth++;
+					this.bold = open;
 					return true;
 				case "i":
-					if (selfClosing || attributes.Count > 0) {
-						return false;
-					}
-					this.italicDepth++;
+					this.italic = open;
 					return true;
 				case "a":
-					if (selfClosing || attributes.Count != 1 || !attributes.ContainsKey("href")) {
+					if (open && !attributes.TryGetValue("href", out value)) {
 						return false;
 					}
-					this.commands.Add(attributes["href"]);
+					this.command = value;
 					return true;
 				case "marker":
-					if (attributes.Count != 1 || !attributes.ContainsKey("name")) {
+					if (!attributes.TryGetValue("name", out value)) {
 						return false;
 					}
 					this.markers.Add(new Marker {
-						name = attributes["name"],
+						name = value,
 						character = this.characterCount,
 					});
 					return true;
-				case "img":
-					return this.ApplyImage(attributes);
 				default:
-					return false;
+					return this.ApplyImage(attributes);
 				}
 			}
 
 			bool ApplyImage(Dictionary<string, string> attributes) {
-				if (!attributes.ContainsKey("material")) {
-					return false;
-				}
-				foreach (var key in attributes.Keys) {
-					if (System.Array.IndexOf(ImageAttributes, key) < 0) {
-						return false;
-					}
-				}
-
-				float? width, height, top, left, marginTop, marginBottom, marginLeft, marginRight;
-				int? page = null;
-				if (!ReadFloat(attributes, "width", out width) ||
+				float? width, height, top, left, marginTop, marginBottom, marginLeft, marginRight, page;
+				if (!attributes.ContainsKey("material") ||
+					!ReadFloat(attributes, "width", out width) ||
 					!ReadFloat(attributes, "height", out height) ||
 					!ReadFloat(attributes, "top", out top) ||
 					!ReadFloat(attributes, "left", out left) ||
 					!ReadFloat(attributes, "margin-top", out marginTop) ||
 					!ReadFloat(attributes, "margin-bottom", out marginBottom) ||
 					!ReadFloat(attributes, "margin-left", out marginLeft) ||
-					!ReadFloat(attributes, "margin-right", out marginRight)) {
+					!ReadFloat(attributes, "margin-right", out marginRight) ||
+					!ReadFloat(attributes, "page", out page)) {
 					return false;
-				}
-				if (attributes.ContainsKey("page")) {
-					int value;
-					if (!int.TryParse(attributes["page"], NumberStyles.Integer, CultureInfo.InvariantCulture, out value)) {
-						return false;
-					}
-					page = value;
 				}
 
 				this.images.Add(new Image {
 					character = this.characterCount,
-					page = page,
+					page = (int?)page,
 					top = top,
 					left = left,
 					// A missing side copies the other, so the image is square; with neither, 1.
@@ -320,23 +215,6 @@ namespace DranoRia.NobleText {
 					material = LoadMaterial(attributes["material"]),
 				});
 				return true;
-			}
-
-			/// <summary>
-			/// Attributes by lower-case name, entities decoded; null if a name repeats.
-			/// </summary>
-			static Dictionary<string, string> ReadAttributes(string text) {
-				var result = new Dictionary<string, string>();
-				foreach (Match attribute in AttributePattern.Matches(text)) {
-					var name = attribute.Groups[1].Value.ToLowerInvariant();
-					if (result.ContainsKey(name)) {
-						return null;
-					}
-					// Group 2 holds a double-quoted value, group 3 a single-quoted one.
-					var value = attribute.Groups[2].Success ? attribute.Groups[2].Value : attribute.Groups[3].Value;
-					result[name] = DecodeEntities(value);
-				}
-				return result;
 			}
 
 			/// <summary>

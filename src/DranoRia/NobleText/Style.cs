@@ -44,14 +44,11 @@ namespace DranoRia.NobleText {
 		}
 
 		/// <summary>
-		/// Keeps the values usable: at least one column and a font size of at least 1.
+		/// Keeps at least one column, so columns never divide by zero.
 		/// </summary>
 		public void Validate() {
 			if (this.columnCount < 1) {
 				this.columnCount = 1;
-			}
-			if (this.fontSize < 1) {
-				this.fontSize = 1;
 			}
 		}
 	}
