@@ -217,11 +217,11 @@ public class ReaderText : MonoBehaviour {
 			if (this.layoutEngineState != null && this.targets.Length > 0)
 			{
 				// Rendering needs every page the targets will show, from _page up to _page +
-				// targets.Length - 1.
+				// targets.Length - 1, or only the first once the layout has finished.
 				int lastChildPageNumber = this._page + (this.targets.Length - 1);
 				lock (this.layoutEngineState.target.Pages)
 				{
-					result = this.layoutEngineState != null && this.layoutEngineState.target.Pages.Count > lastChildPageNumber;
+					result = this.layoutEngineState != null && this.layoutEngineState.target.Pages.Count > (this.layoutEngineState.IsFinished ? this._page : lastChildPageNumber);
 				}		
 			}
 			return result;
@@ -232,7 +232,7 @@ public class ReaderText : MonoBehaviour {
 		var pageHasChanged = this.lastSuccessfullyRenderedPage != this._page;
 		var layoutEngineReady = this.layoutEngineState != null && this.mayRender;
 		// Renders only once per page change and only after the engine has produced all the needed
-		// pages; until then it retries each frame.
+		// pages, or finished; until then it retries each frame.
 		if (pageHasChanged && layoutEngineReady) {
 			this.RebuildMeshes ();
 			this.lastSuccessfullyRenderedPage = this._page;
@@ -293,7 +293,8 @@ public class ReaderText : MonoBehaviour {
 		Page page;
 		lock (this.layoutEngineState.target.Pages)
 		{
-			page = layoutEngineState.target.Pages[pageNumber];
+			// A view past the last page is drawn from an empty page.
+			page = pageNumber < layoutEngineState.target.Pages.Count ? layoutEngineState.target.Pages[pageNumber] : new Page { textRuns = new TextRun[0], images = new IntermediateModel.Image[0] };
 		}
 
 		var charsByKey = new Dictionary<CharacterKey, RenderableCharacter>();

@@ -71,19 +71,19 @@ public class PaginatedTextTests : Scene
     [Fact]
     public void ReaderTextPagesAcrossViewsAndLinkJumpsToMarker()
     {
-        var reader = Reader("<a href=\"#end\">go</a>\n" + Lines(8) + "\n<marker name=\"end\"/>end", 2);
+        var reader = Reader("<a href=\"#end\">go</a>\n" + Lines(5) + "\n<marker name=\"end\"/>end", 2);
         var controller = reader.gameObject.AddComponent<AbstractReaderController>();
         Assert.True(AbstractReaderController.isAnyReaderLive);
         Assert.True(Laid(() => reader.pageCount == 2));
         Host.Step();
         Assert.Equal("goline0line1|line2line3line4", Shown(reader));
         reader.page = 1;
-        Assert.True(Laid(() => Shown(reader) == "line5line6line7|end"));
+        Assert.True(Laid(() => Shown(reader) == "end|"));
         reader.page = 0;
         Host.Step();
         reader.targets[0].GetComponentInChildren<ReaderTapProxy>().SendMessage("OnMouseUpAsButton");
         Host.Step();
-        Assert.Equal("line5line6line7|end", Shown(reader));
+        Assert.Equal("end|", Shown(reader));
         controller.enabled = false;
         Assert.False(AbstractReaderController.isAnyReaderLive);
     }
@@ -122,16 +122,31 @@ public class PaginatedTextTests : Scene
     }
 
     [Fact]
-    public void NobleLastSpreadShowsItsRemainingColumn()
+    public void NobleSpreadShowsEveryColumnAndTheLastItsRemainingOne()
     {
-        var noble = Noble(Lines(7));
-        Assert.True(Laid(() => noble.PageCount == 3));
-        noble.Page = 2;
+        // Long pages: frames run while the layout thread adds the next page.
+        var noble = Noble(Lines(1200), 2, 20000f);
+        Assert.True(Laid(() => noble.PageCount == 2));
         Host.Step();
+        Assert.Equal(2, noble.GetComponentsInChildren<TextPane>().Length);
+        noble.Page = 1;
+        Assert.True(Laid(() => Shown(noble).EndsWith("line1199")));
         noble.GoToNextPage();
         Host.Step();
-        Assert.Equal(2, noble.Page);
-        Assert.Equal("line6", Shown(noble));
+        Assert.Equal(1, noble.Page);
+        Assert.Single(noble.GetComponentsInChildren<TextPane>());
+    }
+
+    [Fact]
+    public void TabWithoutAGlyphAdvancesThePen()
+    {
+        var reader = Reader("Name:\tAda\nAge:\t36", 1);
+        Assert.True(Laid(() => reader.pageCount == 1));
+        Host.Step();
+        Assert.Equal("Name:AdaAge:36", Shown(reader));
+        var corners = reader.targets[0].GetComponent<MeshFilter>().mesh.vertices;
+        // From the right of ':' to the left of 'A': two em of 0.05.
+        Assert.Equal(0.1f, corners[20].x - corners[17].x, 4);
     }
 
     [Fact]

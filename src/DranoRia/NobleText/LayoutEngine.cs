@@ -457,10 +457,9 @@ namespace DranoRia.NobleText
 					if (haveLookup)
 					{
 						linePosition.x += characterAdvance;
-						// localCharacterRects has the same keys as the character table, so this
-						// lookup succeeds whenever haveLookup came from that table. For a tab, the
-						// key is not guaranteed to be present.
-						nonBreakingPart.Append(inCharacter, characterAdvance, localCharacterRects[key]);
+						// A tab the font has no glyph for has no rect: it takes its advance and
+						// draws nothing.
+						nonBreakingPart.Append(inCharacter, characterAdvance, localCharacterRects.GetValueOrDefault(key));
 					}
 
 					//
@@ -743,6 +742,7 @@ namespace DranoRia.NobleText
 
 						T.Pages.Add(page);
 					}
+					createState.IsFinished = true;
 				}
 
 				timer.Stop();
@@ -1037,6 +1037,11 @@ namespace DranoRia.NobleText
 			public float fontScaleToLocalScale;
 
 			public bool IsCancelled { get; private set; }
+
+			/// <summary>
+			/// Set, under the lock of target.Pages, once the whole text has been laid out.
+			/// </summary>
+			public bool IsFinished;
 
 			public void Cancel()
 			{

@@ -92,12 +92,12 @@ namespace DranoRia.NobleText {
 		bool MayRender {
 			get {
 				var result = false;
-				// Needs only the first column's page, so a final spread may render with empty
-				// columns.
+				// Needs every column's page, or only the first once the layout has finished, so a
+				// final spread may render with empty columns.
 				if (Page >= 0 && this.layoutEngineState != null) {
 					var myPage = this.page;
 					lock (this.layoutEngineState.target.Pages) {
-						result = this.layoutEngineState != null && this.layoutEngineState.target.Pages.Count > myPage;
+						result = this.layoutEngineState != null && this.layoutEngineState.target.Pages.Count > (this.layoutEngineState.IsFinished ? myPage : myPage + this.ActiveStyle.columnCount - 1);
 					}
 				}
 				return result;
@@ -183,9 +183,7 @@ namespace DranoRia.NobleText {
 					}
 
 					if(!this.MayRender) {
-						// Always logs 1 page, since rendering only waits for the first column's
-						// page.
-						Debug.LogWarning(string.Format("ReaderText timed out while waiting for pagination kit to generate enough content ({0} pages) to render now.", 1));
+						Debug.LogWarning(string.Format("ReaderText timed out while waiting for pagination kit to generate enough content ({0} pages) to render now.", this.ActiveStyle.columnCount));
 					}
 				}
 			}
