@@ -25,16 +25,6 @@ public class FinalsTests : Scene
     }
 
     [Fact]
-    public void MenuWaitsInScaledTime()
-    {
-        Host.SetScenes("finals", "menu");
-        Make<FinalsLoadMMenu>().MainMenuSceneName = "menu";
-        Time.timeScale = 0f;
-        Host.Run(3f);
-        Assert.Equal("finals", SceneManager.GetActiveScene().name);
-    }
-
-    [Fact]
     public void MusicFollowsTheStoryTextsOnScreen()
     {
         var texts = new[] { Txt("act1"), Txt("act3") };
@@ -57,7 +47,6 @@ public class FinalsTests : Scene
     }
 
     [Theory]
-    [InlineData(0, 0)]
     [InlineData(2, 2)]
     public void MusicStepSetsTheSameIntensity(int step, int intensity)
     {

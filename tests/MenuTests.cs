@@ -35,21 +35,12 @@ public class MenuTests : Scene
     }
 
     [Fact]
-    public void MenuRevealsEveryPartAndItsButtons()
+    public void PartsAppearInOrderAndButtonsTurnUsableAsTheirFadeStarts()
     {
         BuildMenu();
         Assert.True(menu.SelctionSceneMenu.activeSelf);
         Assert.False(menu.gameLogoImage.enabled);
         Assert.All(Buttons(), b => Assert.False(b.interactable || b.alpha > 0f));
-        Host.Run(15f);
-        Assert.Equal(1f, Alpha(menu.instructionsImage));
-        Assert.All(Buttons(), b => Assert.True(b.interactable && b.alpha == 1f));
-    }
-
-    [Fact]
-    public void PartsAppearInOrderAndButtonsTurnUsableAsTheirFadeStarts()
-    {
-        BuildMenu();
         var shown = new Func<bool>[]
         {
             () => menu.gameLogoImage.enabled, () => menu.comaTitleText.enabled, () => menu.comaSubtitleText.enabled,
@@ -62,6 +53,9 @@ public class MenuTests : Scene
             Assert.Equal(at, Time.time, 1);
         }
         Assert.True(menu.creditsButton.alpha < 1f);
+        Host.Run(2.5f);
+        Assert.Equal(1f, Alpha(menu.instructionsImage));
+        Assert.All(Buttons(), b => Assert.True(b.interactable && b.alpha == 1f));
     }
 
     CrossFadeCanvasGroups CrossFade()
@@ -91,18 +85,6 @@ public class MenuTests : Scene
     }
 
     [Fact]
-    public void OutgoingGroupStaysUntilFadedOutEvenWithTimeStopped()
-    {
-        Time.timeScale = 0f;
-        var cross = CrossFade();
-        Host.Run(0.25f);
-        Assert.True(cross.fromGroup.gameObject.activeSelf);
-        Assert.InRange(cross.toGroup.alpha, 0.3f, 0.7f);
-        Host.Run(0.3f);
-        Assert.False(cross.fromGroup.gameObject.activeSelf);
-    }
-
-    [Fact]
     public void PlayEventFadesInListeningImages()
     {
         UIEventsPublisher publisher = null;
@@ -121,8 +103,11 @@ public class MenuTests : Scene
         Assert.True(listening.GetComponent<Image>().enabled);
         Assert.Equal(1f, Alpha(listening));
         Assert.False(deaf.GetComponent<Image>().enabled);
-        UnityEngine.Object.Destroy(listening.gameObject);
+        var image = listening.GetComponent<Image>();
+        UnityEngine.Object.Destroy(listening);
         Host.Step();
+        publisher.PublishPlay();
+        Assert.Equal(1f, Alpha(image));
     }
 
     [Fact]

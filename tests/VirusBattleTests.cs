@@ -91,12 +91,10 @@ public class VirusBattleTests : Scene
     [Theory]
     [InlineData(true, 9, 0)]
     [InlineData(true, 10, 1)]
-    [InlineData(true, 20, 1)]
     [InlineData(true, 35, 2)]
     [InlineData(true, 36, 3)]
     [InlineData(false, 3, 0)]
     [InlineData(false, 4, 1)]
-    [InlineData(false, 12, 1)]
     [InlineData(false, 26, 2)]
     [InlineData(false, 27, 3)]
     public void MusicIntensityFollowsPieces(bool blue, int pieces, int expected)

@@ -1,5 +1,5 @@
 // A plain stand-in for the third-party Unity package DiceMaster, only the members the game's
-// scripts use. Physics is not simulated: a thrown die settles after settleTime scaled seconds.
+// scripts use. Physics is not simulated: a thrown die settles after a second of scaled time.
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -11,7 +11,6 @@ namespace DiceMaster
     public class Dice : MonoBehaviour
     {
         public UnityEvent<int> onShowNumber = new UnityEvent<int>();
-        public float settleTime = 1f;
         public bool rolling;
         float timeLeft;
 
@@ -21,7 +20,7 @@ namespace DiceMaster
         public void Throw()
         {
             rolling = true;
-            timeLeft = settleTime;
+            timeLeft = 1f;
         }
 
         void Update()

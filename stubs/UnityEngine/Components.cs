@@ -6,12 +6,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     [Flags]
-    public enum RigidbodyConstraints
-    {
-        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-        FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-        FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
-    }
+    public enum RigidbodyConstraints { None = 0, FreezePosition = 14 }
 
     /// <summary>Keeps its fields; physics is not simulated (the host delivers collisions by SendMessage).</summary>
     public class Rigidbody : Component
@@ -20,17 +15,12 @@ namespace UnityEngine
         public RigidbodyConstraints constraints;
 
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
     }
 
-    public class Collider : Component
-    {
-        public bool enabled = true;
-    }
+    public class Collider : Component { }
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
     }
 
@@ -40,12 +30,10 @@ namespace UnityEngine
         public Collision(GameObject other) { gameObject = other; }
 
         public GameObject gameObject { get; }
-        public Collider collider { get { return gameObject.GetComponent<Collider>(); } }
     }
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public string sortingLayerName = "Default";
         public int sortingLayerID;
         public int sortingOrder;
@@ -192,9 +180,6 @@ namespace UnityEngine
 
     public struct CharacterInfo
     {
-        public int index;
-        public int size;
-        public FontStyle style;
         public int advance { get; set; }
         public int minX { get; set; }
         public int maxX { get; set; }
@@ -232,9 +217,6 @@ namespace UnityEngine
             float u = (ch % 16) / 16f, v = (ch / 16 % 16) / 16f, cell = 1 / 16f;
             info = new CharacterInfo
             {
-                index = ch,
-                size = size,
-                style = style,
                 advance = advance,
                 minX = 0,
                 maxX = ink ? advance : 0,
@@ -256,8 +238,6 @@ namespace UnityEngine
         public Vector2[] uv = new Vector2[0];
         readonly List<int[]> submeshes = new List<int[]> { new int[0] };
 
-        public int vertexCount { get { return vertices.Length; } }
-
         public int subMeshCount
         {
             get { return submeshes.Count; }
@@ -276,8 +256,6 @@ namespace UnityEngine
             }
             submeshes[submesh] = (int[])triangles.Clone();
         }
-
-        public int[] GetTriangles(int submesh) { return (int[])submeshes[submesh].Clone(); }
 
         public void Clear()
         {

@@ -29,8 +29,6 @@ namespace UnityEngine
         /// <summary>Addresses passed to Application.OpenURL.</summary>
         public static readonly List<string> OpenedUrls = new List<string>();
         public static bool QuitRequested;
-        /// <summary>When set, Debug messages are also written to the console.</summary>
-        public static bool EchoLogs;
         /// <summary>The file PlayerPrefs keeps its values in (environment variable PLAYERPREFS_FILE).</summary>
         public static string PlayerPrefsPath = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE")
             ?? System.IO.Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.json");

@@ -38,11 +38,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-        Mouse0 = 323, Mouse1, Mouse2
+        None = 0, Escape = 27, D = 100, K = 107, L = 108, T = 116, UpArrow = 273, DownArrow = 274, Mouse0 = 323
     }
 
     public static class Input
@@ -98,9 +94,7 @@ namespace UnityEngine
     {
         static void Write(string level, object message)
         {
-            var line = level + message;
-            Host.Logs.Add(line);
-            if (Host.EchoLogs) Console.WriteLine(line);
+            Host.Logs.Add(level + message);
         }
 
         public static void Log(object message) { Write("", message); }
@@ -122,9 +116,6 @@ namespace UnityEngine
 
         /// <summary>An integer from min up to, not including, max.</summary>
         public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
-
-        /// <summary>A float from min up to max, both included.</summary>
-        public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
     }
 
     public static class PlayerPrefs

@@ -79,8 +79,6 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         string textValue = "";
-        public Font font;
-        public int fontSize = 14;
 
         public string text { get { return textValue; } set { textValue = value ?? ""; SetVerticesDirty(); } }
     }
@@ -96,7 +94,7 @@ namespace UnityEngine.UI
         public ColorBlock colors = new ColorBlock { disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f) };
         public Graphic targetGraphic;
 
-        public Image image { get { return (targetGraphic ?? GetComponent<Graphic>()) as Image; } set { targetGraphic = value; } }
+        public Image image { get { return (targetGraphic ?? GetComponent<Graphic>()) as Image; } }
     }
 
     public class Button : Selectable
@@ -148,7 +146,7 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
 
-    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick }
+    public enum EventTriggerType { PointerClick }
 
     public class EventTrigger : MonoBehaviour
     {
@@ -171,7 +169,7 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
