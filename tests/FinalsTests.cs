@@ -46,14 +46,13 @@ public class FinalsTests : Scene
         Assert.Equal(3, track.intensity);
     }
 
-    [Theory]
-    [InlineData(2, 2)]
-    public void MusicStepSetsTheSameIntensity(int step, int intensity)
+    [Fact]
+    public void MusicStepSetsTheSameIntensity()
     {
         var track = Make<DynamicSoundtrackController>();
         track.intensity = 9;
-        track.gameObject.AddComponent<ComaFinalsDynAudioCTRL>().musicStep = step;
+        track.gameObject.AddComponent<ComaFinalsDynAudioCTRL>().musicStep = 2;
         Host.Step();
-        Assert.Equal(intensity, track.intensity);
+        Assert.Equal(2, track.intensity);
     }
 }
