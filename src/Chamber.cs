@@ -119,8 +119,9 @@ public class Chamber : MonoBehaviour {
 			this.GetComponent<Renderer> ().material.shader = hoverShader;
 		} else {
 			
-			// Turning hover off reassigns the material for the current type, which drops the hover
-			// shader.
+			// Turning hover off drops the copy the hover made and reassigns the material for the
+			// current type, which drops the hover shader.
+			Destroy (this.GetComponent<Renderer> ().material);
 			if (this.gameObject.layer == 8) {
 				this.GetComponent<Renderer> ().material = A;
 			} else if (this.gameObject.layer == 9) {

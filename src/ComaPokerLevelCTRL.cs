@@ -70,6 +70,12 @@ public class ComaPokerLevelCTRL : MonoBehaviour
             // Only one of the two arrays is used; the other is cleared every frame.
             enemyAvatarSprites = null;
             enemyAvatarImageDamageAction(avatarImageAlphaResult);
+
+            if (avatarImageAlphaResult <= 0)
+            {
+                AtWinLoseActiveDeactiveGosAction();
+                DesintegrationEffectAction();
+            }
         }
 
         else if (typeOfAvatarElements == TypeOfAvatarElements.UseSprites)
@@ -94,13 +100,13 @@ public class ComaPokerLevelCTRL : MonoBehaviour
                     DesintegrationEffectAction();
                 }
             }
+        }
 
-            if (gameOver)
-            {
+        if (gameOver)
+        {
 
-                AtWinLoseActiveDeactiveGosAction();
-                ActiveLosingElements();
-            }
+            AtWinLoseActiveDeactiveGosAction();
+            ActiveLosingElements();
         }
     }
 

@@ -7,8 +7,8 @@ public class LocalizationLenguagesManager : MonoBehaviour {
 
     
     /// <summary>
-    /// Range only limits the inspector. The key handlers below increment and decrement with no
-    /// bounds, so lengIndex must stay within lengSetScripts.
+    /// Range only limits the inspector. The key handlers below keep lengIndex within
+    /// lengSetScripts: up stays at the last language, down at the first.
     /// </summary>
     [Range(0,7)]
     public int lengIndex;
@@ -46,14 +46,14 @@ public class LocalizationLenguagesManager : MonoBehaviour {
     }
     public  void changeLenguageUp()
     {
-        lengIndex++;
+        lengIndex = Mathf.Min(lengIndex + 1, lengSetScripts.Length - 1);
         
         lengSetScripts[lengIndex].ApplyLanguage ();
     }
    
     public  void changeLenguageDown()
     {
-        lengIndex--;
+        lengIndex = Mathf.Max(lengIndex - 1, 0);
         lengSetScripts[lengIndex].ApplyLanguage ();
     }
 

@@ -30,12 +30,11 @@ public class LogosSmokes : MonoBehaviour{
 		smokeTest = 0.995f;		
 		andText.canvasRenderer.SetAlpha (0f);
 		StartCoroutine (AndFadeIn());
+		fadeImage.CrossFadeAlpha (0f, 1f, false);
 	}
 
 	private void Update () {
 
-		// Called every frame, so the 1-second fade keeps restarting.
-		fadeImage.CrossFadeAlpha (0f, 1f, false);
 		// Starts a new coroutine each frame; each lowers smokeTest once after one second.
 		StartCoroutine (LogosGhostFx ());
 

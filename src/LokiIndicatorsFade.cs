@@ -9,6 +9,9 @@ public class LokiIndicatorsFade : MonoBehaviour
 {
     public Button refButton;
 
+    // The button state the last fade started for.
+    private bool? fadingFor;
+
     // Use this for initialization
     void Start()
     {
@@ -18,9 +21,10 @@ public class LokiIndicatorsFade : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // A new coroutine starts every frame, so alpha is reset and the 3 second cross-fade
-        // restarts each frame. The image therefore stays close to its starting alpha instead of
-        // finishing the fade.
+        // A fade starts only when the button's state changes, so each 3 second cross-fade runs
+        // to its end.
+        if (fadingFor == refButton.interactable) return;
+        fadingFor = refButton.interactable;
         if (refButton.interactable == true)
         {
             StartCoroutine(fadeIN());

@@ -99,6 +99,9 @@ public class LokiLevelCTRL : MonoBehaviour
     public int lokiTotal;
     public int finalResult;
 
+    /// <summary>The state DiceRoundsActions last ran, so a state's first frame is known.</summary>
+    private RoundState queuedState;
+
     #endregion
 
     #region STATES MACHINE
@@ -230,8 +233,8 @@ public class LokiLevelCTRL : MonoBehaviour
     }
 
     /// <summary>
-    /// Called through Invoke. Because the LokiTurn state queues an Invoke every frame, the flag
-    /// makes sure only the first one throws.
+    /// Called through Invoke, queued once as the LokiTurn state begins. The flag makes sure Loki
+    /// throws once a round.
     /// </summary>
     public void LokiThrow()
     {
@@ -308,11 +311,13 @@ public class LokiLevelCTRL : MonoBehaviour
     #region ROUND ACTIONS
 
     /// <summary>
-    /// Runs every frame. States that wait on a throw re-queue their coroutine or Invoke each frame
-    /// until the throw changes the state.
+    /// Runs every frame. States that wait on a throw queue their coroutine or Invoke once, on their
+    /// first frame.
     /// </summary>
     public void DiceRoundsActions()
     {
+        bool stateBegins = roundState != queuedState;
+        queuedState = roundState;
         switch (roundState)
         {
             case RoundState.Init:
@@ -332,32 +337,37 @@ public class LokiLevelCTRL : MonoBehaviour
                 roundState = RoundState.PlayerTurn;
                 break;
             case RoundState.PlayerTurn:
-                // A new UI coroutine is started each frame while waiting, and each one applies the
-                // same panel timeBetwStates seconds later.
-                StartCoroutine(UIStatesActions(2));
+                // The panel of this state shows timeBetwStates seconds after it begins.
+                if (stateBegins) StartCoroutine(UIStatesActions(2));
                 throwBtn.interactable = true;
                 break;
             case RoundState.PlayerTurnEnd:
                 roundState = RoundState.LokiTurn;
                 break;
             case RoundState.LokiTurn:
-                Invoke("LokiThrow", timeBetwStates);
-                StartCoroutine(UIStatesActions(3));
+                if (stateBegins)
+                {
+                    Invoke("LokiThrow", timeBetwStates);
+                    StartCoroutine(UIStatesActions(3));
+                }
                 break;
             case RoundState.LokiTurnEnd:
                 roundState = RoundState.DynamicDice;
                 magicDiceThrowed = false;
                 break;
             case RoundState.DynamicDice:
-                Invoke("magicDiceThrow", timeBetwStates);
-                StartCoroutine(UIStatesActions(4));
+                if (stateBegins)
+                {
+                    Invoke("magicDiceThrow", timeBetwStates);
+                    StartCoroutine(UIStatesActions(4));
+                }
                 break;
             case RoundState.Computation:
                 // Runs every frame while the state is Computation. Scoring only happens once the
                 // magic die has shown its number for this throw and that face is one of the four
                 // named ones, which then moves the state to EndRound.
                 EndRoundDicesResultAction();
-                StartCoroutine(UIStatesActions(5));
+                if (stateBegins) StartCoroutine(UIStatesActions(5));
                 break;
             default:
                 break;
@@ -548,12 +558,12 @@ public class LokiLevelCTRL : MonoBehaviour
     }
 
     /// <summary>
-    /// Checked every frame from the round where currentRound equals totalRounds, so that final
-    /// round's panel shows as soon as it starts. A tie counts as Loki's win.
+    /// Checked every frame; the panel shows once the round where currentRound equals totalRounds
+    /// has been scored. A tie counts as Loki's win.
     /// </summary>
     public void GameOverAction()
     {
-        if (currentRound >= totalRounds)
+        if (currentRound >= totalRounds && roundState == RoundState.EndRound)
         {
             Debug.Log("GameOver!");
 

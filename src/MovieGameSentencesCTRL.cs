@@ -149,8 +149,9 @@ public class MovieSentecesGame : MonoBehaviour
         wordsRefPosCount = wordsGosRefParent.childCount; // cantidad de refPos
 
         // The arrays are resized to the child count, so their inspector lengths are overwritten.
+        // Each word is placed once: refs beyond the round's word count stay empty.
         System.Array.Resize(ref wordsGosRefs, wordsRefPosCount);
-        for (int i = 0; i < wordsGosRefParent.childCount; i++)
+        for (int i = 0; i < wordsGosRefParent.childCount && i < wordsInGame.Length; i++)
         {
             wordsGosRefs[i] = wordsGosRefParent.GetChild(i);
             System.Array.Resize(ref wordsGosRefsTransforms, wordsRefPosCount);
@@ -159,7 +160,7 @@ public class MovieSentecesGame : MonoBehaviour
             wordGo.transform.SetParent(wordsGosRefs[i].gameObject.transform, false);
 
             // magic word selection into text.
-            int randomUniqueWord = GetRandomPosRefInt(0, 20); //random
+            int randomUniqueWord = GetRandomPosRefInt(0, wordsInGame.Length); //random
             wordGo.GetComponentInChildren<Text>().text = wordsInGame[randomUniqueWord];
         }
     }

@@ -21,7 +21,7 @@ public class POV : MonoBehaviour {
 	
 	void Update () {
 		if (Time.time > nextActionTime ) {
-			nextActionTime += 0.000000005f;
+			nextActionTime += gdps;
 			Vector3 temp = transform.eulerAngles;
 			temp.x = 0;
 			// Turns one degree about Y per step, forcing x and z to zero.

@@ -124,8 +124,8 @@ public class SlidingPuzzleLevelCTRL : MonoBehaviour {
 
 	void LoosingAction () {
 		// Both branches repeat every frame while their condition holds, so the objects are
-		// deactivated and the panel shown again on each frame.
-		if (slidePuzzleLevelMode == SlidePuzzleLevelMode.CountDownMode && timerCountDown <= 0f) {
+		// deactivated and the panel shown again on each frame. A won level is not lost.
+		if (slidePuzzleLevelMode == SlidePuzzleLevelMode.CountDownMode && timerCountDown <= 0f && !win) {
 			Debug.Log ("YOU LOOSE!");
 
 			for (int i = 0; i < gosToDeactInWLActions.Length; i++) {
@@ -135,7 +135,7 @@ public class SlidingPuzzleLevelCTRL : MonoBehaviour {
 			loosingPanel.SetActive (true);
 		}
 
-		if (slidePuzzleLevelMode == SlidePuzzleLevelMode.MovesMode && currentMoves >= moveModeLimit) {
+		if (slidePuzzleLevelMode == SlidePuzzleLevelMode.MovesMode && currentMoves >= moveModeLimit && !win) {
 			Debug.Log ("YOU LOOSE!");
 
 			for (int i = 0; i < gosToDeactInWLActions.Length; i++) {

@@ -10,10 +10,10 @@ public class SpriteFade : MonoBehaviour
     public float maximum = 1f;
     public float speed = 5f;
     /// <summary>
-    /// Lerp approaches the target without reaching it, so with this tiny threshold a flip happens
-    /// only once float rounding lands on the target.
+    /// Lerp approaches the target without reaching it, so the direction flips once the alpha is
+    /// this close to it.
     /// </summary>
-    public float threshold = 1e-45f;
+    public float threshold = 0.01f;
     public SpriteRenderer sprite;
     void Update()
     {

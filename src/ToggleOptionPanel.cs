@@ -15,15 +15,13 @@ public class ToggleOptionPanel : MonoBehaviour{
 	}
 		
 	/// <summary>
-	/// The flag is cleared as soon as the panel opens, so every call shows the panel and it is
-	/// never hidden here.
+	/// Each call flips the flag: the first shows the panel, the next hides it.
 	/// </summary>
 	public void ToggleOptionPanelAction () {
 		togglePanel = !togglePanel;
 
 		if (togglePanel) {
 			optionPanelGO.SetActive (true);
-			togglePanel = false;
 		} else {
 			optionPanelGO.SetActive (false);
 		}

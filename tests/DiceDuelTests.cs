@@ -74,7 +74,7 @@ public class DiceDuelTests : Scene
 
     // Player 1, 6, 3 and Loki 5, 2, 4 in both rounds; nothing is scored while the magic die rolls
     // (in round 2 it still holds round 1's number), then its face scores the round once.
-    // With three rounds the final panel opens as round 3 starts; a tie goes to Loki.
+    // With three rounds the final panel opens once round 3 is scored; a tie goes to Loki.
     [Theory]
     [InlineData(1, 7, 11)]
     [InlineData(2, 4, 11)]
@@ -83,9 +83,10 @@ public class DiceDuelTests : Scene
     public void MagicFaceCancelsADieAndTheLastRoundPicksTheWinner(int magic, int player, int loki)
     {
         BuildDuel(3);
-        for (int round = 0; round < 2; round++)
+        for (int round = 0; round < 3; round++)
         {
             Host.Step();
+            Assert.False(duel.winningPanelGO.activeSelf || duel.loosingPanelGO.activeSelf);
             duel.PlayerThrow();
             Assert.True(Host.RunUntil(() => duel.roundState == LokiLevelCTRL.RoundState.Computation, 10f));
             Show(duel.playerDices, 1, 6, 3);
@@ -97,12 +98,29 @@ public class DiceDuelTests : Scene
             Assert.Equal((LokiLevelCTRL.RoundState.EndRound, (round + 1) * player, (round + 1) * loki), (duel.roundState, duel.playerTotal, duel.lokiTotal));
             Assert.Equal(duel.lokiTotal.ToString(), duel.lokiTotalText.text);
             Assert.Equal("6", duel.playerDiceText[1].text);
-            Assert.False(duel.winningPanelGO.activeSelf || duel.loosingPanelGO.activeSelf);
             duel.NextRoundAction();
         }
-        Host.Step();
         Assert.Equal(player > loki, duel.winningPanelGO.activeSelf);
         Assert.Equal(player <= loki, duel.loosingPanelGO.activeSelf);
+    }
+
+    // Each waiting state queues its panel once: the result panel, due a second after scoring
+    // begins, does not come back once the next round has begun.
+    [Fact]
+    public void ResultPanelDoesNotShowAgainInTheNextRound()
+    {
+        BuildDuel(10);
+        Host.Step();
+        duel.PlayerThrow();
+        Assert.True(Host.RunUntil(() => duel.roundState == LokiLevelCTRL.RoundState.Computation, 10f));
+        Host.Run(0.8f);
+        Show(duel.magicDices, 1);
+        Host.Run(0.5f);
+        Assert.True(duel.roundResultStateUI.enabled);
+        duel.NextRoundAction();
+        Host.Run(0.3f);
+        Assert.True(duel.playerTurnStateUI.enabled);
+        Assert.False(duel.roundResultStateUI.enabled);
     }
 
     [Fact]
@@ -136,7 +154,7 @@ public class DiceDuelTests : Scene
     }
 
     [Fact]
-    public void IndicatorShowsWhileTheButtonCanBePressed()
+    public void IndicatorFadesOnceForEachButtonState()
     {
         var btn = Make<Button>();
         var img = Make<Image>();
@@ -144,9 +162,11 @@ public class DiceDuelTests : Scene
         Host.Build(() => img.gameObject.AddComponent<LokiIndicatorsFade>().refButton = btn);
         Host.Run(1f);
         Assert.True(img.enabled);
-        Assert.InRange(Alpha(img), 0.9f, 1f);
+        Assert.InRange(Alpha(img), 0.6f, 0.7f);
+        Host.Run(2.1f);
+        Assert.Equal(0f, Alpha(img));
         btn.interactable = false;
-        Host.Run(1f);
-        Assert.InRange(Alpha(img), 0f, 0.1f);
+        Host.Run(3.1f);
+        Assert.Equal(1f, Alpha(img));
     }
 }

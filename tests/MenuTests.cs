@@ -151,13 +151,15 @@ public class MenuTests : Scene
     }
 
     [Fact]
-    public void OptionsButtonOpensThePanel()
+    public void OptionsButtonOpensThePanelThenClosesIt()
     {
         var toggle = Make<ToggleOptionPanel>();
         toggle.optionPanelGO = Go("options", false);
         Host.Step();
         toggle.ToggleOptionPanelAction();
         Assert.True(toggle.optionPanelGO.activeSelf);
+        toggle.ToggleOptionPanelAction();
+        Assert.False(toggle.optionPanelGO.activeSelf);
     }
 
     ToggleSoundBtn SoundButton()

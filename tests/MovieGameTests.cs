@@ -9,7 +9,9 @@ public class MovieGameTests : Scene
     MovieSentecesGame game;
     Text level;
 
-    void BuildRound()
+    void BuildRound() { BuildRound(20, 20); }
+
+    void BuildRound(int slots, int pool)
     {
         game = Make<MovieSentecesGame>();
         foreach (var f in typeof(MovieSentecesGame).GetFields().Where(f => f.FieldType == typeof(Text))) f.SetValue(game, Txt(f.Name));
@@ -17,10 +19,10 @@ public class MovieGameTests : Scene
         game.wordToPlayBtnPrefab = Host.MakePrefab(Make<Text>("word").gameObject);
         game.wordToPlayBtnPrefab.AddComponent<WordByTextPressed>();
         var board = Go("WordsBoardByGOsRefs");
-        for (int i = 0; i < 20; i++) Make<RectTransform>("ref" + i, board);
+        for (int i = 0; i < slots; i++) Make<RectTransform>("ref" + i, board);
         foreach (var sentence in new[] { "to be or not", "may the force", "i am your father" })
         {
-            var words = sentence.Split().Concat(Enumerable.Range(0, 20).Select(n => "w" + n)).Take(20).ToArray();
+            var words = sentence.Split().Concat(Enumerable.Range(0, 20).Select(n => "w" + n)).Take(pool).ToArray();
             game.wordsInRoundGame.Add(new WordsInRoundGame { correctSentence = sentence, wordsInGamePlay = words });
         }
         level = Make<Text>("level");
@@ -83,6 +85,17 @@ public class MovieGameTests : Scene
         Assert.True(game.enemyLoseGame.activeSelf);
         Assert.False(game.enemyWinsGame.activeSelf);
         AssertNewGame();
+    }
+
+    // Six words on a board of eight refs: each word is placed once and two refs stay empty.
+    [Fact]
+    public void EachWordOfASmallPoolIsPlacedOnce()
+    {
+        Host.Build(() => BuildRound(8, 6));
+        Host.Step();
+        var words = Object.FindObjectsOfType<WordByTextPressed>().Select(b => b.answerBtnString).ToArray();
+        Assert.Equal(6, words.Distinct().Count());
+        Assert.Equal(6, words.Length);
     }
 
     [Fact]

@@ -6,15 +6,16 @@ public class PokerTests : Scene
     MainGame main;
     ComaPokerLevelCTRL poker;
 
-    void BuildPoker(int credits)
+    void BuildPoker(int credits, bool images = false)
     {
         Host.Build(() =>
         {
             main = Make<MainGame>();
             main.playerCredit = credits;
             poker = Make<ComaPokerLevelCTRL>();
-            poker.typeOfAvatarElements = ComaPokerLevelCTRL.TypeOfAvatarElements.UseSprites;
+            poker.typeOfAvatarElements = images ? ComaPokerLevelCTRL.TypeOfAvatarElements.UseImages : ComaPokerLevelCTRL.TypeOfAvatarElements.UseSprites;
             poker.enemyAvatarSprites = new[] { Make<SpriteRenderer>() };
+            poker.enemyAvatarImages = new[] { Make<UnityEngine.UI.Image>() };
             poker.winningGo = Go("win", false);
             poker.losingGo = Go("lose", false);
             poker.atWinLoseActiveGos = new[] { Go("on", false) };
@@ -46,9 +47,23 @@ public class PokerTests : Scene
     }
 
     [Fact]
-    public void GameOverShowsTheLosingElements()
+    public void ImageAvatarFadesIntoTheWin()
     {
-        BuildPoker(120);
+        BuildPoker(150, true);
+        Host.Step();
+        Assert.Equal(0.5f, poker.enemyAvatarImages[0].color.a, 3);
+        main.playerCredit = 200;
+        Host.Run(1.05f);
+        Assert.True(poker.winningGo.activeSelf);
+        Assert.False(poker.atWinLoseDeactiveGos[0].activeSelf);
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void GameOverShowsTheLosingElements(bool images)
+    {
+        BuildPoker(120, images);
         Host.Step();
         poker.gameOver = true;
         Host.Step();

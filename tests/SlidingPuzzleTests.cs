@@ -46,16 +46,19 @@ public class SlidingPuzzleTests : Scene
     }
 
     [Theory]
-    [InlineData(Mode.MovesMode, 99, 300f, false)]
-    [InlineData(Mode.MovesMode, 100, 300f, true)]
-    [InlineData(Mode.CountDownMode, 0, 0.15f, false)]
-    [InlineData(Mode.CountDownMode, 0, 0.05f, true)]
-    public void LevelIsLostAtTheMoveLimitOrWhenTimeRunsOut(Mode mode, int moves, float seconds, bool lost)
+    [InlineData(Mode.MovesMode, 99, 300f, false, false)]
+    [InlineData(Mode.MovesMode, 100, 300f, false, true)]
+    [InlineData(Mode.MovesMode, 100, 300f, true, false)]
+    [InlineData(Mode.CountDownMode, 0, 0.15f, false, false)]
+    [InlineData(Mode.CountDownMode, 0, 0.05f, false, true)]
+    public void LevelIsLostAtTheMoveLimitOrWhenTimeRunsOutUnlessSolved(Mode mode, int moves, float seconds, bool solved, bool lost)
     {
         BuildPuzzle(mode, seconds);
         board.juggleActionCompleted = true;
         board.moves = moves;
+        board.Complete = solved;
         Host.Step(0.1f);
+        Assert.Equal(solved, puzzle.winningPanel.activeSelf);
         Assert.Equal(lost, puzzle.loosingPanel.activeSelf);
         Assert.Equal(!lost, puzzle.gosToDeactInWLActions[0].activeSelf);
     }

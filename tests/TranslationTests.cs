@@ -7,7 +7,7 @@ using Xunit;
 public class TranslationTests : Scene
 {
     [Fact]
-    public void KeysStepTheLanguageUpAndDownOrBackToTheFirst()
+    public void KeysStepTheLanguageUpAndDownWithinTheListOrBackToTheFirst()
     {
         LocalizationLenguagesManager manager = null;
         Host.Build(() =>
@@ -20,14 +20,15 @@ public class TranslationTests : Scene
                 .Select(l => { var s = Make<SetLanguage>(l); s._Language = l; return s; }).ToArray();
         });
         LocalizationManager.CurrentLanguage = "Spanish";
-        var presses = new[] { (KeyCode.UpArrow, "English"), (KeyCode.UpArrow, "French"), (KeyCode.DownArrow, "English"), (KeyCode.D, "Spanish") };
+        var presses = new[] { (KeyCode.UpArrow, "English"), (KeyCode.UpArrow, "French"), (KeyCode.UpArrow, "French"), (KeyCode.DownArrow, "English"), (KeyCode.D, "Spanish"),
+            (KeyCode.DownArrow, "Spanish"), (KeyCode.DownArrow, "Spanish") };
         foreach (var (key, language) in presses)
         {
             Host.PressKey(key);
             Host.Step();
             Assert.Equal(language, manager.currentLenguage);
         }
-        Assert.Equal(1, manager.lengIndex);
+        Assert.Equal(0, manager.lengIndex);
     }
 
     DisableTranslations BuildToggle(string current)

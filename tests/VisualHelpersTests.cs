@@ -5,18 +5,19 @@ using Xunit;
 public class VisualHelpersTests : Scene
 {
     [Fact]
-    public void PovTurnsOneDegreeAboutYEachFrame()
+    public void PovTurnsOneDegreeAboutYEachStepOfItsRpm()
     {
         POV pov = null;
         Host.Build(() =>
         {
             pov = Make<POV>();
-            pov.rpm = 60;
+            pov.rpm = 1;
             pov.transform.eulerAngles = new Vector3(10f, 0f, 5f);
         });
-        Host.Run(0.5f);
+        // One turn a minute: a degree every sixth of a second, the first at the start.
+        Host.Run(3f);
         var angles = pov.transform.eulerAngles;
-        Assert.Equal(30f, angles.y, 1);
+        Assert.Equal(19f, angles.y, 1);
         Assert.Equal(0f, angles.x, 1);
         Assert.Equal(0f, angles.z, 1);
     }
@@ -31,7 +32,6 @@ public class VisualHelpersTests : Scene
             fade.sprite = fade.gameObject.AddComponent<SpriteRenderer>();
             fade.sprite.color = Color.red;
             fade.minimum = 0.2f;
-            fade.threshold = 0.01f;
         });
         Assert.True(Host.RunUntil(() => fade.faded, 3f));
         Assert.InRange(fade.sprite.color.a, 0.2f, 0.21f);
