@@ -283,7 +283,8 @@ public class ReaderText : MonoBehaviour {
 			meshFilter = target.AddComponent<MeshFilter> ();
 		}
 
-		// A new mesh each render; the previous one is not reused.
+		// A new mesh each render; the previous one is destroyed, not reused.
+		Destroy(meshFilter.mesh);
 		var mesh = meshFilter.mesh = new Mesh();
 		var vertices = new List<Vector3>();
 		var coords = new List<Vector2>();
@@ -497,5 +498,7 @@ public class ReaderText : MonoBehaviour {
 		{
 			mesh.SetTriangles(kvp.Value.ToArray(), kvp.Key);
 		}
+		// DeriveSpecifications made a new style for this render alone.
+		Destroy(specifications.style);
 	}
 }

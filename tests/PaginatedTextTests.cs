@@ -122,6 +122,16 @@ public class PaginatedTextTests : Scene
     }
 
     [Fact]
+    public void NobleSpreadCountRoundsUp()
+    {
+        // One line a page: 8 pages over 3 columns make 3 spreads.
+        var noble = Noble(Lines(8));
+        Assert.True(Laid(() => { noble.Page = 2; return Shown(noble) == "line6|line7"; }));
+        noble.GoToNextPage();
+        Assert.Equal(2, noble.Page);
+    }
+
+    [Fact]
     public void NobleSpreadShowsEveryColumnAndTheLastItsRemainingOne()
     {
         // Long pages: frames run while the layout thread adds the next page.
@@ -147,6 +157,19 @@ public class PaginatedTextTests : Scene
         var corners = reader.targets[0].GetComponent<MeshFilter>().mesh.vertices;
         // From the right of ':' to the left of 'A': two em of 0.05.
         Assert.Equal(0.1f, corners[20].x - corners[17].x, 4);
+    }
+
+    [Fact]
+    public void StretchedNobleTextPaneTakesItsRealHeight()
+    {
+        var noble = Noble("line0", 1);
+        var rect = noble.GetComponent<RectTransform>();
+        rect.SetParent(Make<RectTransform>("frame"), false);
+        rect.anchorMin = new Vector2(0, 0);
+        rect.anchorMax = new Vector2(1, 1);
+        rect.sizeDelta = new Vector2(0, 0);
+        Assert.True(Laid(() => Shown(noble) == "line0"));
+        Assert.Equal(100f, noble.GetComponentInChildren<TextPane>().rectTransform.rect.height);
     }
 
     [Fact]

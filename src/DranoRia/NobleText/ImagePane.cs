@@ -21,15 +21,15 @@ namespace DranoRia.NobleText
 		protected override void OnPopulateMesh(Mesh m)
 		{
 			m.Clear();
-			// The vertices are centred on the pivot: a size of 200x100 gives corners from
-			// (-100,-50) to (100,50).
-			var halfsize = rectTransform.sizeDelta * 0.5f;
+			// The vertices are the corners of the object's rect, relative to the pivot: a 200x100
+			// rect with a centred pivot gives corners from (-100,-50) to (100,50).
+			var rect = rectTransform.rect;
 			m.vertices = new Vector3[]
 			{
-				new Vector3 { x = -halfsize.x, y = -halfsize.y },
-				new Vector3 { x = halfsize.x, y = -halfsize.y },
-				new Vector3 { x = halfsize.x, y = halfsize.y },
-				new Vector3 { x = -halfsize.x, y = halfsize.y },
+				new Vector3 { x = rect.xMin, y = rect.yMin },
+				new Vector3 { x = rect.xMax, y = rect.yMin },
+				new Vector3 { x = rect.xMax, y = rect.yMax },
+				new Vector3 { x = rect.xMin, y = rect.yMax },
 			};
 			// All four corners are opaque white, so the material's texture shows unchanged.
 			m.colors32 = standardColords;

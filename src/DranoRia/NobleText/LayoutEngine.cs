@@ -629,9 +629,10 @@ namespace DranoRia.NobleText
 							for (int i = 0; i < justifiableTextRunLine.Count; i++)
 							{
 								var textRun = justifiableTextRunLine[i];
-								// Each run shifts right by the padding already added to the runs
-								// before it, so the runs do not overlap after widening.
+								// Each run, and its visible rect, shifts right by the padding already
+								// added to the runs before it, so the runs do not overlap after widening.
 								textRun.cursorPosition.x += deltaAccumulator;
+								textRun.visibleRect.x += deltaAccumulator;
 								textRun.fluffAfterSpace = wordSpacingAdvance;
 
 								var writerDelta = wordSpacingAdvance * wordCounts[i];

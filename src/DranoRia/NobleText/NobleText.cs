@@ -269,7 +269,7 @@ namespace DranoRia.NobleText {
 			var textPaneOffset = offset;
 			var textPaneRect = new Rect() {
 				width = this.DeriveWidthForLayoutPurposes(),
-				height = this.rectTransform.sizeDelta.y,
+				height = this.rectTransform.rect.height,
 				center = textPaneOffset,
 			};
 			var textPane = this.CreatePane<TextPane>("Text Pane", textPaneRect, false);
