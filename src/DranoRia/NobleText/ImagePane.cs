@@ -10,7 +10,7 @@ namespace DranoRia.NobleText
 	[ExecuteInEditMode]
 	public class ImagePane : AbstractPane
 	{
-		static readonly Color32[] standardColords = new Color32[]
+		static readonly Color32[] standardColors = new Color32[]
 		{
 			new Color32(255, 255, 255, 255), new Color32(255, 255, 255, 255), new Color32(255, 255, 255, 255), new Color32(255, 255, 255, 255)
 		};
@@ -32,7 +32,7 @@ namespace DranoRia.NobleText
 				new Vector3 { x = rect.xMin, y = rect.yMax },
 			};
 			// All four corners are opaque white, so the material's texture shows unchanged.
-			m.colors32 = standardColords;
+			m.colors32 = standardColors;
 			m.uv = new Vector2[]
 			{
 				new Vector2(0, 0),

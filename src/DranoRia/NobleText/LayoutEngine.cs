@@ -19,13 +19,13 @@ namespace DranoRia.NobleText
 		/// </summary>
 		public static State Layout(Specifications specs, string content)
 		{
-			var S = SourceModel.Parse(content);
+			var sourceModel = SourceModel.Parse(content);
 
 			var state = new State
 			{
 				specs = specs,
-				source = S,
-				characterInfoByKey = RequestRelevantCharacters(S.TextRuns, specs.style),
+				source = sourceModel,
+				characterInfoByKey = RequestRelevantCharacters(sourceModel.TextRuns, specs.style),
 				target = new IntermediateModel(),
 			};
 
@@ -70,14 +70,14 @@ namespace DranoRia.NobleText
 			if (errors.Count == 0)
 			{
 				// Parse the initial text into nice flat text runs with character info and distinct markers.
-				var S = SourceModel.Parse(content);
+				var sourceModel = SourceModel.Parse(content);
 				var specs = textComponent.DeriveSpecifications();
 
 				state = new State
 				{
 					specs = specs,
-					source = S,
-					characterInfoByKey = RequestRelevantCharacters(S.TextRuns, specs.style),
+					source = sourceModel,
+					characterInfoByKey = RequestRelevantCharacters(sourceModel.TextRuns, specs.style),
 					target = new IntermediateModel(),
 				};
 
@@ -106,28 +106,28 @@ namespace DranoRia.NobleText
 			return state;
 		}
 
-		static void LayoutTask(object _state)
+		static void LayoutTask(object stateObject)
 		{
 			try
 			{
 				var timer = new Stopwatch();
 				timer.Start();
 
-				var createState = (State) _state;
-				var S = createState.source;
-				var T = createState.target;
+				var state = (State) stateObject;
+				var sourceModel = state.source;
+				var target = state.target;
 				
 				var fontHeight = 0f;
 				{
 					// Each character adds its lowest and highest y, so the font height is the span
 					// across every requested glyph.
-					var heights = new float[createState.characterInfoByKey.Count * 2];
-					var charInfos = createState.characterInfoByKey.Values;
+					var heights = new float[state.characterInfoByKey.Count * 2];
+					var charInfos = state.characterInfoByKey.Values;
 					int heightIndex = 0;
-					foreach (var char0 in charInfos)
+					foreach (var characterInfo in charInfos)
 					{
-						heights[heightIndex++] = char0.minY;
-						heights[heightIndex++] = char0.maxY;
+						heights[heightIndex++] = characterInfo.minY;
+						heights[heightIndex++] = characterInfo.maxY;
 					}
 
 					var minHeight = Mathf.Min(heights);
@@ -138,29 +138,29 @@ namespace DranoRia.NobleText
 				}
 
 				// The local scale is the derived font height scaled to the user's line height specification, if present.
-				var localScale = createState.specs.lineHeight.HasValue ? createState.specs.lineHeight.Value : fontHeight;
+				var localScale = state.specs.lineHeight.HasValue ? state.specs.lineHeight.Value : fontHeight;
 				{
 					// Translate between font-space and page local-space by scaling relative to the default font height.
-					createState.fontScaleToLocalScale = localScale / fontHeight;
+					state.fontScaleToLocalScale = localScale / fontHeight;
 				}
 
 				// Final text size of the page
 				var fontSize = Mathf.Abs(localScale);
 
 				// Compute the metrics for a single tab run.
-				var standardTabAdvance = T.tabWidth = createState.specs.style.tabWidthEm * fontSize;
+				var standardTabAdvance = target.tabWidth = state.specs.style.tabWidthEm * fontSize;
 
 				// The space between lines that counts as the well, the "em" space of the font.
-				var standardLineAdvance = -localScale * createState.specs.style.lineSpacing;
+				var standardLineAdvance = -localScale * state.specs.style.lineSpacing;
 
 				// Chart out the page bounds
-				var boundsMinX = createState.specs.bounds.min.x;
-				var boundsMaxX = createState.specs.bounds.max.x;
-				var boundsMaxY = createState.specs.bounds.max.y;
-				var boundsMinY = createState.specs.bounds.min.y;
+				var boundsMinX = state.specs.bounds.min.x;
+				var boundsMaxX = state.specs.bounds.max.x;
+				var boundsMaxY = state.specs.bounds.max.y;
+				var boundsMinY = state.specs.bounds.min.y;
 				var pageWidth = boundsMaxX - boundsMinX;
 				var pageHeight = boundsMaxY - boundsMinY;
-				var paragraphIndentAdvance = fontSize * createState.specs.style.firstLineIndent;
+				var paragraphIndentAdvance = fontSize * state.specs.style.firstLineIndent;
 
 				// An indent wider than half the page could leave too little room for the first
 				// word.
@@ -171,12 +171,11 @@ namespace DranoRia.NobleText
 				}
 
 				// Adjust character dimensions to local scale.
-				var effectiveCharacterInfoByChar = createState.characterInfoByKey;
 				var localCharacterRects = new Dictionary<CharacterKey, Rect>();
 				{
-					var scalar = createState.fontScaleToLocalScale;
+					var scalar = state.fontScaleToLocalScale;
 
-					foreach (var kvp in effectiveCharacterInfoByChar)
+					foreach (var kvp in state.characterInfoByKey)
 					{
 						var cinfo = kvp.Value;
 
@@ -198,22 +197,22 @@ namespace DranoRia.NobleText
 				var totalCharacterLength = 0;
 
 				// Compuite total length first.
-				for (int i = 0; i < S.TextRuns.Length; i++)
+				for (int i = 0; i < sourceModel.TextRuns.Length; i++)
 				{
-					totalCharacterLength += S.TextRuns[i].content.Length;
+					totalCharacterLength += sourceModel.TextRuns[i].content.Length;
 				}
 
 				// Fill arrays.
 				var charArray = new CharacterKey[totalCharacterLength];
 				var fxArray = new string[totalCharacterLength];
-				for (int i = 0; i < S.TextRuns.Length; i++)
+				for (int i = 0; i < sourceModel.TextRuns.Length; i++)
 				{
-					var textRun = S.TextRuns[i];
+					var textRun = sourceModel.TextRuns[i];
 
 					for (int j = 0; j < textRun.content.Length; j++)
 					{
 						var inChar = textRun.content[j];
-						var key = new CharacterKey(inChar, textRun.fontStyle, createState.specs.style.fontSize);
+						var key = new CharacterKey(inChar, textRun.fontStyle, state.specs.style.fontSize);
 
 						fxArray[writerIndex] = textRun.command;
 						charArray[writerIndex] = key;
@@ -225,7 +224,7 @@ namespace DranoRia.NobleText
 				var markerByCharacterIndex = new Dictionary<int, string>();
 
 				// Index the markers by the character position they precede in the flattened array.
-				foreach (var marker in S.Markers)
+				foreach (var marker in sourceModel.Markers)
 				{
 					// A later marker at the same character index replaces an earlier one.
 					markerByCharacterIndex[marker.character] = marker.name;
@@ -233,7 +232,7 @@ namespace DranoRia.NobleText
 
 				var imageByCharacterIndexes = new Dictionary<int, SourceModel.Image>();
 
-				foreach (var image in S.Images)
+				foreach (var image in sourceModel.Images)
 				{
 					// Ignore images that are attached to locations.
 					if (image.character.HasValue && !image.page.HasValue)
@@ -267,7 +266,7 @@ namespace DranoRia.NobleText
 
 				// Checking for cancellation before each character lets a caller stop the layout.
 				// Pages already added stay visible in target.
-				for (int charIndex = 0; charIndex < totalCharacterLength && !createState.IsCancelled; charIndex++)
+				for (int charIndex = 0; charIndex < totalCharacterLength && !state.IsCancelled; charIndex++)
 				{
 					//
 					// Check for image at this character index.
@@ -277,7 +276,7 @@ namespace DranoRia.NobleText
 						var image = imageByCharacterIndexes[charIndex];
 						// From here on the image counts as pinned to this page, so the new-page
 						// pass below picks it up.
-						image.page = T.Pages.Count;
+						image.page = target.Pages.Count;
 
 						// If this image wasn't pinned to a vertical position, place it relative to the ink pen cursor.
 						if (!image.top.HasValue)
@@ -292,8 +291,7 @@ namespace DranoRia.NobleText
 
 							// The top is expressed as a fraction of the page height, measured from the bottom of the page.
 							// It is at least the scaled image height, so the image stays on the page.
-							var amountToSubtract = imageScaledHeight;
-							var imageTopEasing = amountToSubtract;
+							var imageTopEasing = imageScaledHeight;
 							var imageBottomEasing = 1f;
 							// The pen height as a fraction of the page height: 0 at the bottom
 							// bound, 1 at the top.
@@ -344,7 +342,7 @@ namespace DranoRia.NobleText
 					if (markerByCharacterIndex.ContainsKey(charIndex))
 					{
 						var name = markerByCharacterIndex[charIndex];
-						T.PageNumberByMarkerName[name] = T.Pages.Count;
+						target.PageNumberByMarkerName[name] = target.Pages.Count;
 						markerByCharacterIndex.Remove(charIndex);
 					}
 
@@ -359,11 +357,11 @@ namespace DranoRia.NobleText
 
 						var imageScale = Mathf.Min(pageWidth, pageHeight);
 
-						foreach (var image in S.Images)
+						foreach (var image in sourceModel.Images)
 						{
 							// Only images pinned to the page currently being built are collected;
 							// the page number is the count of pages already flushed.
-							if (image.page.HasValue && image.page == T.Pages.Count)
+							if (image.page.HasValue && image.page == target.Pages.Count)
 							{
 								var left = image.left.GetValueOrDefault(0);
 								var top = image.top.GetValueOrDefault(1);
@@ -400,14 +398,14 @@ namespace DranoRia.NobleText
 									occlusionBounds.width += paddingRight;
 								}
 
-								var image0 = new Image
+								var pageImage = new Image
 								{
 									bounds = bounds,
 									occlusionBounds = occlusionBounds,
 									material = image.material,
 								};
 
-								imageCollection.Add(image0);
+								imageCollection.Add(pageImage);
 							}
 						}
 					}
@@ -422,11 +420,11 @@ namespace DranoRia.NobleText
 
 					CharacterInfo characterLookup;
 
-					if (effectiveCharacterInfoByChar.TryGetValue(key, out characterLookup))
+					if (state.characterInfoByKey.TryGetValue(key, out characterLookup))
 					{
 						// The font advance is in font units and becomes local units through the
 						// shared scale factor.
-						characterAdvance = characterLookup.advance * createState.fontScaleToLocalScale;
+						characterAdvance = characterLookup.advance * state.fontScaleToLocalScale;
 						haveLookup = true;
 					}
 					else if (inCharacter == '\t') // Tabs may not appear in the font information at all, so perform a special handler for them.
@@ -578,16 +576,16 @@ namespace DranoRia.NobleText
 						var firstTextRun = justifiableTextRunLine[0];
 						// Leading spaces are removed from the first run of every finished line,
 						// and their advance is subtracted from the measured width.
-						totalAdvance -= RemoveSpaces(firstTextRun, effectiveCharacterInfoByChar, createState, true);
+						totalAdvance -= RemoveSpaces(firstTextRun, state.characterInfoByKey, state, true);
 
 						// Set the max X position of all text in the line.
-						var doJustification = doWrap && createState.specs.style.justifyText;
+						var doJustification = doWrap && state.specs.style.justifyText;
 
 						if (doJustification)
 						{
 							// Collapse trailing spaces and measure difference.
 							var lastTextRun = justifiableTextRunLine[justifiableTextRunLine.Count - 1];
-							totalAdvance -= RemoveSpaces(lastTextRun, effectiveCharacterInfoByChar, createState, false);
+							totalAdvance -= RemoveSpaces(lastTextRun, state.characterInfoByKey, state, false);
 
 							// Ultimately to find the number of spare spaces to inject, and the amount of spaces to inject between words.
 							var firstX = firstTextRun.cursorPosition.x;
@@ -595,24 +593,24 @@ namespace DranoRia.NobleText
 							var pageLineSpace = lastMaxX - firstX;
 
 							// The total blank space is the page width minus all of the character advances on the line.
-							var wordCounts = new int[justifiableTextRunLine.Count];
+							var spaceCounts = new int[justifiableTextRunLine.Count];
 							var spaceCount = 0;
 
 							for (int i = 0; i < justifiableTextRunLine.Count; i++)
 							{
 								var textRun = justifiableTextRunLine[i];
-								var charCount = 0;
+								var runSpaceCount = 0;
 
 								foreach (var value in textRun.content)
 								{
 									if (value == ' ')
 									{
-										charCount++;
+										runSpaceCount++;
 									}
 								}
 
-								wordCounts[i] = charCount;
-								spaceCount += charCount;
+								spaceCounts[i] = runSpaceCount;
+								spaceCount += runSpaceCount;
 							}
 
 							// Example: a 300-wide line with 270 of advance and 6 spaces gives 30
@@ -635,7 +633,7 @@ namespace DranoRia.NobleText
 								textRun.visibleRect.x += deltaAccumulator;
 								textRun.fluffAfterSpace = wordSpacingAdvance;
 
-								var writerDelta = wordSpacingAdvance * wordCounts[i];
+								var writerDelta = wordSpacingAdvance * spaceCounts[i];
 
 								textRun.visibleRect.width += writerDelta;
 
@@ -669,9 +667,9 @@ namespace DranoRia.NobleText
 
 						// The page list is locked because clients read it while layout is still
 						// adding pages.
-						lock (T.Pages)
+						lock (target.Pages)
 						{
-							T.Pages.Add(page);
+							target.Pages.Add(page);
 						}
 
 						plainTextRunLine.Clear();
@@ -721,19 +719,19 @@ namespace DranoRia.NobleText
 						images = imageArray,
 					};
 
-					lock (T.Pages)
+					lock (target.Pages)
 					{
-						T.Pages.Add(page);
+						target.Pages.Add(page);
 					}
 				}
 
 				//
 				// If no pages exist by this point, then just throw in an empty one, so that clients have somewhere to start.
 				//
-				lock (T.Pages)
+				lock (target.Pages)
 				{
 					// An empty input still produces one page, so readers always have a page 0.
-					if (T.Pages.Count == 0)
+					if (target.Pages.Count == 0)
 					{
 						var page = new IntermediateModel.Page
 						{
@@ -741,9 +739,9 @@ namespace DranoRia.NobleText
 							images = new IntermediateModel.Image[] { }
 						};
 
-						T.Pages.Add(page);
+						target.Pages.Add(page);
 					}
-					createState.IsFinished = true;
+					state.IsFinished = true;
 				}
 
 				timer.Stop();
@@ -790,9 +788,9 @@ namespace DranoRia.NobleText
 			{
 			}
 
-			var array2 = new char[array.Length - removeCount];
-			Array.Copy(array, removeCount, array2, 0, array2.Length);
-			array = array2;
+			var trimmed = new char[array.Length - removeCount];
+			Array.Copy(array, removeCount, trimmed, 0, trimmed.Length);
+			array = trimmed;
 
 			return removeCount;
 		}
@@ -806,9 +804,9 @@ namespace DranoRia.NobleText
 			}
 
 			var difference = array.Length - limitIndex;
-			var array2 = new char[limitIndex];
-			Array.Copy(array, array2, array2.Length);
-			array = array2;
+			var trimmed = new char[limitIndex];
+			Array.Copy(array, trimmed, trimmed.Length);
+			array = trimmed;
 
 			return difference;
 		}
@@ -939,19 +937,19 @@ namespace DranoRia.NobleText
 
 			private readonly List<char> chars = new List<char>(256);
 
-			public void Append(NonBreakingSequenceBuffer nbp)
+			public void Append(NonBreakingSequenceBuffer sequence)
 			{
-				chars.AddRange(nbp.chars);
+				chars.AddRange(sequence.chars);
 
 				this.relativeRect = new Rect
 				{
-					xMin = Mathf.Min(relativeRect.xMin, nbp.rect.xMin + this.advance),
-					yMin = Mathf.Min(relativeRect.yMin, nbp.rect.yMin),
-					xMax = Mathf.Max(relativeRect.xMax, nbp.rect.xMax + this.advance),
-					yMax = Mathf.Max(relativeRect.yMax, nbp.rect.yMax),
+					xMin = Mathf.Min(relativeRect.xMin, sequence.rect.xMin + this.advance),
+					yMin = Mathf.Min(relativeRect.yMin, sequence.rect.yMin),
+					xMax = Mathf.Max(relativeRect.xMax, sequence.rect.xMax + this.advance),
+					yMax = Mathf.Max(relativeRect.yMax, sequence.rect.yMax),
 				};
 
-				this.advance += nbp.advance;
+				this.advance += sequence.advance;
 			}
 
 			public void Reset(Vector2 newPosition)

@@ -178,7 +178,7 @@ namespace DranoRia.NobleText {
 				LayoutNow();
 
 				if (layoutEngineState != null && Application.isEditor && !Application.isPlaying) {
-					for(int miliCount = 5000; !layoutEngineState.IsCancelled && !this.MayRender && miliCount > 0; miliCount -= 30) {
+					for(int millisecondsLeft = 5000; !layoutEngineState.IsCancelled && !this.MayRender && millisecondsLeft > 0; millisecondsLeft -= 30) {
 						Thread.Sleep(30);
 					}
 
@@ -232,8 +232,8 @@ namespace DranoRia.NobleText {
 		}
 
 		void ClearChildrenHoldingGivenComponent<T>() {
-			var textPanes = base.gameObject.GetComponentsInChildren<T>();
-			foreach (var pane in textPanes) {
+			var panes = base.gameObject.GetComponentsInChildren<T>();
+			foreach (var pane in panes) {
 				var component = pane as Component;
 				if (component != null) {
 					var g = component.gameObject;
@@ -254,15 +254,15 @@ namespace DranoRia.NobleText {
 			result.layer = 5;
 			result.name = name;
 			var rectTransform = result.AddComponent<RectTransform>();
-			var repType = result.AddComponent<T>();
-			repType.AllowInteraction = allowInteraction;
+			var pane = result.AddComponent<T>();
+			pane.AllowInteraction = allowInteraction;
 			rectTransform.SetParent(base.transform, false);
 			rectTransform.localPosition = Vector3.zero;
 			rectTransform.localScale = Vector3.one;
 			rectTransform.localRotation = Quaternion.identity;
 			rectTransform.sizeDelta = rect.size;
 			rectTransform.anchoredPosition = rect.center;
-			return repType;
+			return pane;
 		}
 
 		void PushPageOntoViewGraph(Page page, Vector2 offset) {
@@ -288,7 +288,7 @@ namespace DranoRia.NobleText {
 						eventID = EventTriggerType.PointerClick,
 						callback = new EventTrigger.TriggerEvent(),
 					};
-					var readerTapEventArgs = new DranoRia.NobleText.TapEventArgs(textRun.command);
+					var readerTapEventArgs = new TapEventArgs(textRun.command);
 					UnityEngine.Events.UnityAction<BaseEventData> callback = (baseEvent) => {
 						if (this.OnTapActionable != null)
 						{
