@@ -35,7 +35,7 @@ public class ReaderText : MonoBehaviour {
 
     private int _page;
     private State layoutEngineState;
-	public event EventHandler<DranoRia.NobleText.TapEventArgs> OnTapActionable;
+	public event EventHandler<TapEventArgs> OnTapActionable;
 	/// <summary>
 	/// Counts visible pages, not laid-out pages: _page holds the index of the first laid-out page
 	/// shown, always a multiple of targets.Length.
@@ -197,7 +197,7 @@ public class ReaderText : MonoBehaviour {
 		// In edit mode Update is not called every frame, so this waits up to about five seconds
 		// for enough pages, then renders once.
 		if(layoutEngineState != null && Application.isEditor && !Application.isPlaying) {
-			for(int miliCount = 5000; !layoutEngineState.IsCancelled && !this.mayRender && miliCount > 0; miliCount -= 30) {
+			for(int millisecondsLeft = 5000; !layoutEngineState.IsCancelled && !this.mayRender && millisecondsLeft > 0; millisecondsLeft -= 30) {
 				Thread.Sleep(30);
 			}
 
@@ -338,9 +338,9 @@ public class ReaderText : MonoBehaviour {
 		where actionable.transform.parent == target.transform
 		select actionable).ToList();
 
-		foreach (var bg in actionablesForThisTarget)
+		foreach (var staleActionable in actionablesForThisTarget)
 		{
-			GameObject.Destroy(bg);
+			GameObject.Destroy(staleActionable);
 		}
 		this.actionables.ExceptWith(actionablesForThisTarget);
 
@@ -372,7 +372,7 @@ public class ReaderText : MonoBehaviour {
 						indices.Add(localIndex + startIndex);
 					}
 					var characterColor = (Color32) (textRun.command == null ? this.color : this.hyperlinkColor);
-					for(int ik = 0; ik < renderable.vertices.Length; ik++)
+					for(int i = 0; i < renderable.vertices.Length; i++)
 					{
 						colors.Add(characterColor);
 					}
@@ -399,14 +399,14 @@ public class ReaderText : MonoBehaviour {
 				var origin = cursorDelta / 2;
 
 				var actionable = new GameObject();
-				var t = actionable.transform;
-				t.SetParent(target.transform, false);
-				t.localPosition = new Vector3 {
+				var actionableTransform = actionable.transform;
+				actionableTransform.SetParent(target.transform, false);
+				actionableTransform.localPosition = new Vector3 {
 					x = textRun.cursorPosition.x + origin.x,
 					y = minY + height * 0.5f,
 				};
-				t.localScale = Vector3.one;
-				t.localRotation = Quaternion.identity;
+				actionableTransform.localScale = Vector3.one;
+				actionableTransform.localRotation = Quaternion.identity;
 				var collider = actionable.AddComponent<BoxCollider>();
 				// The box spans the run's advance width and glyph height, centred on the run; its
 				// depth is zero.
@@ -415,9 +415,9 @@ public class ReaderText : MonoBehaviour {
 					y = height,
 				};
 
-				var component = actionable.AddComponent<ReaderTapProxy>();
-				var readerTapEventArgs = new DranoRia.NobleText.TapEventArgs(textRun.command);
-				component.OnTap += (sender, e) => {
+				var tapProxy = actionable.AddComponent<ReaderTapProxy>();
+				var readerTapEventArgs = new TapEventArgs(textRun.command);
+				tapProxy.OnTap += (sender, e) => {
 					if (this.OnTapActionable != null)
 					{
 						this.OnTapActionable(this, readerTapEventArgs);
@@ -441,11 +441,11 @@ public class ReaderText : MonoBehaviour {
 			new Vector2(0, 1),
 		};
 		foreach (var image in page.images) {
-			var ndx = materials.IndexOf(image.material);
-			if(ndx < 0) {
-				ndx = materials.Count;
+			var submesh = materials.IndexOf(image.material);
+			if(submesh < 0) {
+				submesh = materials.Count;
 				materials.Add(image.material);
-				triangles[ndx] = new List<int>();
+				triangles[submesh] = new List<int>();
 			}
 			var imageBounds = image.bounds;
 			var localImageCoords = new [] {
@@ -471,15 +471,15 @@ public class ReaderText : MonoBehaviour {
 			coords.AddRange(patch);
 			// Image quads wind opposite to glyph quads because their corners run bottom-left
 			// first.
-			var trianglez = new [] {
+			var imageTriangles = new [] {
 				2, 1, 0,
 				3, 2, 0,
 			};
-			for (int nxip = 0; nxip < trianglez.Length; nxip++)
+			for (int i = 0; i < imageTriangles.Length; i++)
 			{
-				trianglez[nxip] = trianglez[nxip] + startIndex;
+				imageTriangles[i] = imageTriangles[i] + startIndex;
 			}
-			triangles[ndx].AddRange(trianglez);
+			triangles[submesh].AddRange(imageTriangles);
 		}
 
 		renderer.materials = materials.ToArray();
