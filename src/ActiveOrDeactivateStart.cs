@@ -42,18 +42,18 @@ public class ActiveOrDeactivateStart : MonoBehaviour
     void Start()
     {
 
-        foreach (ElementsToInteract elementsToInt in elementsToInteract)
+        foreach (ElementsToInteract element in elementsToInteract)
         {
 
-            if (elementsToInt.activeOrDeactive == ElementsToInteract.ActiveOrDeactive.Active)
+            if (element.activeOrDeactive == ElementsToInteract.ActiveOrDeactive.Active)
             {
-                switch (elementsToInt.thereGosAre)
+                switch (element.thereGosAre)
                 {
                     // Only the GameObjects kind acts; the other kinds do nothing.
                     case ElementsToInteract.ThereGosAre.GameObjects:
                         // get the target always one by one
 
-                        int elementIndex = elementsToInteract.IndexOf(elementsToInt);
+                        int elementIndex = elementsToInteract.IndexOf(element);
 
                         StartCoroutine(ActiveTheGos(elementIndex));
 
@@ -78,22 +78,22 @@ public class ActiveOrDeactivateStart : MonoBehaviour
 
             }
 
-            else if (elementsToInt.activeOrDeactive == ElementsToInteract.ActiveOrDeactive.Deactive)
+            else if (element.activeOrDeactive == ElementsToInteract.ActiveOrDeactive.Deactive)
             {
-                switch (elementsToInt.thereGosAre)
+                switch (element.thereGosAre)
                 {
                     case ElementsToInteract.ThereGosAre.GameObjects:
 
-                        elementsToInt.elementListIndex = elementsToInteract.IndexOf(elementsToInt);
+                        element.elementListIndex = elementsToInteract.IndexOf(element);
 
-                        StartCoroutine(DeactiveTheGos(elementsToInt.elementListIndex));
+                        StartCoroutine(DeactiveTheGos(element.elementListIndex));
                         break;
 
                     case ElementsToInteract.ThereGosAre.UI_ButtonsIMG:
                         break;
 
                     case ElementsToInteract.ThereGosAre.UI_ButtonsTEXT:
-                        for (int i = 0; i < elementsToInt.gosToInteract.Length; i++)
+                        for (int i = 0; i < element.gosToInteract.Length; i++)
                         {
                         }
                         break;

@@ -46,10 +46,10 @@ public class ChangeDynAbyAct : MonoBehaviour
         }
     }
 
-    IEnumerator ActiveByTextEnable(int trackToActive)
+    IEnumerator ActiveByTextEnable(int stepToActive)
     {
         // The step changes half a second after the text is seen enabled.
         yield return new WaitForSeconds(0.5f);
-        comaFinalsDynAudioCTRL.musicStep = trackToActive;
+        comaFinalsDynAudioCTRL.musicStep = stepToActive;
     }
 }

@@ -35,24 +35,24 @@ public class ComaFinalsManager : MonoBehaviour
 
     void GetFinalStoryElementsID()
     {
-        foreach (var comaFinalGo in comaFinalComponents)
+        foreach (var storyElements in comaFinalComponents)
         {
             // IDs are 1-based list positions and overwrite any value set in the inspector.
             // Reordering the list changes which ending each saved number shows.
-            comaFinalGo.comaFinalID = comaFinalComponents.IndexOf(comaFinalGo) + 1;
+            storyElements.comaFinalID = comaFinalComponents.IndexOf(storyElements) + 1;
 
-            if (comaFinalGo.comaFinalID == currentGameOverID)
+            if (storyElements.comaFinalID == currentGameOverID)
             {
-                for (int i = 0; i < comaFinalGo.comaFinalGos.Length; i++)
+                for (int i = 0; i < storyElements.comaFinalGos.Length; i++)
                 {
-                    comaFinalGo.comaFinalGos[i].SetActive(true);
+                    storyElements.comaFinalGos[i].SetActive(true);
                 }
             }
             else
             {
-                for (int i = 0; i < comaFinalGo.comaFinalGos.Length; i++)
+                for (int i = 0; i < storyElements.comaFinalGos.Length; i++)
                 {
-                    comaFinalGo.comaFinalGos[i].SetActive(false);
+                    storyElements.comaFinalGos[i].SetActive(false);
                 }
             }
         }

@@ -75,7 +75,7 @@ public class DisableTranslations : MonoBehaviour {
     /// </summary>
     public void DisEnTranslationBtnPressed()
     {
-        StartCoroutine(ToggleTanslation());
+        StartCoroutine(ToggleTranslation());
 
         if(!disableTranslations)
         {
@@ -111,7 +111,7 @@ public class DisableTranslations : MonoBehaviour {
             currentlenguage = TestLenguages.instance.currentLenguage;
     }
 
-    IEnumerator ToggleTanslation()
+    IEnumerator ToggleTranslation()
     {
         yield return new WaitForSeconds(0.25f);
         disableTranslations = !disableTranslations;

@@ -19,7 +19,7 @@ public class HMLevelManager : MonoBehaviour {
 		// Clears any panel spawned by an earlier call first, so only one clone exists at a time.
 		// The first call passes a null reference to Destroy.
 		DestroyLevelPanel();
-		levelPrefabClone = Instantiate(levelPrefab, transform.position,Quaternion.identity)as GameObject;
+		levelPrefabClone = Instantiate(levelPrefab, transform.position,Quaternion.identity);
 	}
 	
 	public void DestroyLevelPanel()

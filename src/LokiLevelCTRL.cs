@@ -444,37 +444,37 @@ public class LokiLevelCTRL : MonoBehaviour
             // The child renderers are the faces in face order; only the face of the number shown
             // on this throw counts (0 while the die still rolls).
             magicDiceSpriteRend = magicDices[i].GetComponentsInChildren<SpriteRenderer>();
-            int y = magicDices[i].gameObject.GetComponent<DiceIndependentResult>().diceResult - 1;
-            if (y >= 0)
+            int faceIndex = magicDices[i].gameObject.GetComponent<DiceIndependentResult>().diceResult - 1;
+            if (faceIndex >= 0)
             {
-                magicDicesFacesSprites[y] = magicDiceSpriteRend[y].sprite;
+                magicDicesFacesSprites[faceIndex] = magicDiceSpriteRend[faceIndex].sprite;
 
-                if (magicDicesFacesSprites[y].name == addFacesActionName)
+                if (magicDicesFacesSprites[faceIndex].name == addFacesActionName)
                 {
                     Debug.Log("MAGIC DICE: DICE WHITE BLOCKED!");
                     ResultsComputation("White");
-                    magicFaceResultImgUI.sprite = magicDicesFacesSprites[y];
+                    magicFaceResultImgUI.sprite = magicDicesFacesSprites[faceIndex];
                     roundState = RoundState.EndRound;
                 }
-                else if (magicDicesFacesSprites[y].name == restFacesActionName)
+                else if (magicDicesFacesSprites[faceIndex].name == restFacesActionName)
                 {
                     Debug.Log("MAGIC DICE: DICE BLUE BLOCKED!");
                     ResultsComputation("Blue");
-                    magicFaceResultImgUI.sprite = magicDicesFacesSprites[y];
+                    magicFaceResultImgUI.sprite = magicDicesFacesSprites[faceIndex];
                     roundState = RoundState.EndRound;
                 }
-                else if (magicDicesFacesSprites[y].name == multFacesActionName)
+                else if (magicDicesFacesSprites[faceIndex].name == multFacesActionName)
                 {
                     Debug.Log("MAGIC DICE: DICE GREEN BLOCKED!");
                     ResultsComputation("Green");
-                    magicFaceResultImgUI.sprite = magicDicesFacesSprites[y];
+                    magicFaceResultImgUI.sprite = magicDicesFacesSprites[faceIndex];
                     roundState = RoundState.EndRound;
                 }
-                else if (magicDicesFacesSprites[y].name == divFacesActionName)
+                else if (magicDicesFacesSprites[faceIndex].name == divFacesActionName)
                 {
                     Debug.Log("MAGIC DICE: ANY DICE WERE BLOCKED!");
                     ResultsComputation("None");
-                    magicFaceResultImgUI.sprite = magicDicesFacesSprites[y];
+                    magicFaceResultImgUI.sprite = magicDicesFacesSprites[faceIndex];
                     roundState = RoundState.EndRound;
                 }
             }
@@ -484,13 +484,13 @@ public class LokiLevelCTRL : MonoBehaviour
     void ResultsComputation(string magicDiceResult)
     {
         // Adds this round's dice to the running totals, which are never reset between rounds.
-        foreach (int num in playerEachDiceResult)
+        foreach (int diceValue in playerEachDiceResult)
         {
-            playerTotal += num;
+            playerTotal += diceValue;
         }
-        foreach (int num in lokiEachDiceResult)
+        foreach (int diceValue in lokiEachDiceResult)
         {
-            lokiTotal += num;
+            lokiTotal += diceValue;
         }
 
         if (magicDiceResult == "White")

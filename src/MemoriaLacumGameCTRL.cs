@@ -25,7 +25,7 @@ public class MemoriaLacumGameCTRL : MonoBehaviour
     public float timerCountDownMinutes = 15;
     public float currentTime;
     public string timerString;
-    float restartCountDowm;
+    float restartCountDown;
     float min;
     float seconds;
 
@@ -137,7 +137,7 @@ public class MemoriaLacumGameCTRL : MonoBehaviour
                 // The minutes field becomes seconds here, once. For example 15 becomes 900, which
                 // the Update branches count down.
                 timerCountDownMinutes *= 60;
-                restartCountDowm = timerCountDownMinutes;
+                restartCountDown = timerCountDownMinutes;
                 break;
             case GameType.ByLevTargetAtMoves:
                 targetLevelAmountText.color = Color.white;
@@ -160,7 +160,7 @@ public class MemoriaLacumGameCTRL : MonoBehaviour
                 MovesAmountText.color = Color.clear;
 
                 timerCountDownMinutes *= 60;
-                restartCountDowm = timerCountDownMinutes;
+                restartCountDown = timerCountDownMinutes;
                 break;
             default:
                 break;
@@ -194,7 +194,7 @@ public class MemoriaLacumGameCTRL : MonoBehaviour
                 }
                 // timerCountDownMinutes now holds the remaining seconds and is reduced each frame.
                 // currentTime copies it for the formatter.
-                currentTime = timerCountDownMinutes -= Time.deltaTime; ;
+                currentTime = timerCountDownMinutes -= Time.deltaTime;
                 CounterTimer();
                 TimerAmountText.text = timerString;
 

@@ -294,17 +294,17 @@ public class MovieSentecesGame : MonoBehaviour
     {
         // con esto cambiara el correctsentence, el numOfWordsInCorrectSent y el wordsInGame
         // segun el index de cada round y cuando este sea el indicado, cambio esos valores.
-        foreach(WordsInRoundGame wordsIn in wordsInRoundGame)
+        foreach(WordsInRoundGame round in wordsInRoundGame)
         {
-            wordsIn.movieForRoundNumber = wordsInRoundGame.IndexOf(wordsIn);
+            round.movieForRoundNumber = wordsInRoundGame.IndexOf(round);
             // Split() splits on whitespace, matching the count taken in Start.
-            wordsIn.numbersOfWordsInCorrectSentence = wordsIn.correctSentence.Split().Length;
+            round.numbersOfWordsInCorrectSentence = round.correctSentence.Split().Length;
 
-             if(roundPassed == wordsIn.movieForRoundNumber)
+             if(roundPassed == round.movieForRoundNumber)
              {
-                 correctSentece = wordsIn.correctSentence; //fijar la primera frase correcta donde esta
-                 numOfWordsInCorrectSent = wordsIn.numbersOfWordsInCorrectSentence;
-                 wordsInGame = wordsIn.wordsInGamePlay; //las opciones de palabras para el juego
+                 correctSentece = round.correctSentence; //fijar la primera frase correcta donde esta
+                 numOfWordsInCorrectSent = round.numbersOfWordsInCorrectSentence;
+                 wordsInGame = round.wordsInGamePlay; //las opciones de palabras para el juego
              }
         }
     }

@@ -12,7 +12,7 @@ public class VirusWarBScore : MonoBehaviour{
 	public string gamePlayedPrefName;
 
 	public int gameWinsAmount;
-	private int oldWinsPlayedAmount;
+	private int oldGameWinsAmount;
 	public string gameWinsPrefName;
 
 	private void Start () {
@@ -20,8 +20,8 @@ public class VirusWarBScore : MonoBehaviour{
 		oldGamePlayedAmount = PlayerPrefs.GetInt (gamePlayedPrefName);
 		gamePlayedAmount = oldGamePlayedAmount;
 
-		oldWinsPlayedAmount = PlayerPrefs.GetInt (gameWinsPrefName);
-		gameWinsAmount = oldWinsPlayedAmount;
+		oldGameWinsAmount = PlayerPrefs.GetInt (gameWinsPrefName);
+		gameWinsAmount = oldGameWinsAmount;
 	}
 
 	public void SaveBestScoreByWinning () {
@@ -33,7 +33,7 @@ public class VirusWarBScore : MonoBehaviour{
 			PlayerPrefs.SetInt (gamePlayedPrefName, gamePlayedAmount);
 		}
 
-		if (oldWinsPlayedAmount < gameWinsAmount) {
+		if (oldGameWinsAmount < gameWinsAmount) {
 			PlayerPrefs.SetInt (gameWinsPrefName, gameWinsAmount);
 		}
 
